@@ -1,0 +1,9 @@
+using UnityEngine.Events;
+
+namespace MelsaVo
+{
+	[System.Serializable]
+	public class Event : UnityEvent<object>
+	{
+	}
+}

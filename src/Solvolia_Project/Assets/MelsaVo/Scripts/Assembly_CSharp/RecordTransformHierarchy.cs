@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace MelsaVo
+{
+	public class RecordTransformHierarchy : MonoBehaviour
+	{
+	}
+}
