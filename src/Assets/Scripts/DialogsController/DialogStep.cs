@@ -3,7 +3,7 @@ using UnityEngine;
 namespace MelsaVo
 {
     [System.Serializable]
-    public class DialogStep
+    public partial class DialogStep
     {
         [SerializeField]
         [Space][Space]

@@ -986,7 +986,7 @@ namespace MelsaVo
             TutorialController.Instance.EnablePage(Level.TutorialPageInLevel);
         }
 
-        public GameplayCard CreateCard(Vector3 position, Quaternion rotation, CardSuits suit, CardValues value, bool isStatic, bool isWildCard, bool isActive, int layer, bool isPlayable, bool isInDeck, bool applyForMainElementsObject, CardEffects effect, int effectParameter, CardEffects extraEffect = CardEffects.Blank, int extraEffectParameter = 0)
+        public GameplayCard CreateCard(Vector3 position, Quaternion rotation, CardSuits suit, CardValues value, bool isStatic, bool isWildCard, bool isActive, int layer, bool isPlayable = false, bool isInDeck = false, bool applyForMainElementsObject = true, CardEffects effect = CardEffects.Blank, int effectParameter = 0, CardEffects extraEffect = CardEffects.Blank, int extraEffectParameter = 0)
         {
             GameObject tempCardObject = Instantiate(CardPrefab);
             GameplayCard gameplayCard = tempCardObject.GetComponent<GameplayCard>();

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 namespace MelsaVo
 {
-	public class MultipleButtonState:MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+	public class ButtonState:MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
 	{	
 		[SerializeField]
 		private Button button;

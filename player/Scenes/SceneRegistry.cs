@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace MelsaVo.Player
+{
+    /// <summary>The scenes of the build settings, by name, and the prefabs the code loads from Resources.</summary>
+    public static class SceneRegistry
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene(MelsaVo.Scenes.Loader, LoaderScene.Build);
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace MelsaVo
+{
+    public enum AudioKey
+    {
+        Click1,
+        Click2,
+        CardWithdrawal,
+        CurrencyMovingType1,
+        CurrencyMovingType2,
+        DealOfCards,
+        Effect1,
+        Effect2,
+        Effect3,
+        Effect4,
+        Effect5,
+        Effect6,
+        Effect7,
+        Effect8,
+        Effect9,
+        Effect10,
+        Effect11,
+        Effect12,
+        Effect13,
+        LevelLost,
+        LevelWon,
+        Mistake,
+        SkillReset,
+        SkillUsed,
+        TrophyAchieved
+    }
+}

@@ -1,0 +1,8 @@
+namespace MelsaVo
+{
+    public enum CurrencyTypes
+    {
+        Coins,
+        Gold
+    }
+}

@@ -1,0 +1,10 @@
+namespace MelsaVo
+{
+    public enum EmojiType
+    {
+        Normal,
+        Happy,
+        Sad,
+        Angry
+    }
+}

@@ -1,0 +1,9 @@
+namespace MelsaVo
+{
+    public enum LevelStates
+    {
+        Available,
+        Open,
+        Passed
+    }
+}

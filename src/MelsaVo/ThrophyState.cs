@@ -1,0 +1,8 @@
+namespace MelsaVo
+{
+    public enum ThrophyState
+    {
+        Info,
+        Window
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelsaVo
+{
+    public enum BooleanOperationTypes
+    {
+        Greater,
+        Less,
+        Equal,
+        GreaterOrEqual,
+        LessOrEqual
+    }
+}

@@ -1,0 +1,10 @@
+namespace MelsaVo
+{
+    public enum CardSuits
+    {
+        Clubs,
+        Diamonds,
+        Hearts,
+        Spades
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelsaVo
+{
+    public enum CardTempEffects
+    {
+        Blank = 0,
+        Disclose,
+        Coins,
+        AddingCard,
+        Enigma
+    }
+}

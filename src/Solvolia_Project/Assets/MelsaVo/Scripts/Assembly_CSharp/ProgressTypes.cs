@@ -1,0 +1,9 @@
+namespace MelsaVo
+{
+	public enum ProgressTypes
+	{
+		Move,
+		Show,
+		Hide
+	}
+}

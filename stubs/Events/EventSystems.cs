@@ -1,0 +1,57 @@
+// Stand-in for Unity's UI event system (UnityEngine.EventSystems): the pointer handlers, sent when the user clicks a UI object.
+using System.Linq;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position { get; set; }
+        public GameObject pointerPress { get; set; }
+    }
+
+    public class EventSystem : Behaviour
+    {
+        private static GameObject hovered;
+
+        /// <summary>A click on a UI object: enter, down, up and click go to the first object up the hierarchy that handles each.</summary>
+        internal static void Click(GameObject target)
+        {
+            PointerEventData data = new PointerEventData { position = target.transform.position, pointerPress = target };
+            if (hovered != target)
+            {
+                if (hovered != null && hovered.activeInHierarchy) Handler<IPointerExitHandler>(hovered)?.OnPointerExit(data);
+                hovered = target;
+                Handler<IPointerEnterHandler>(target)?.OnPointerEnter(data);
+            }
+            Handler<IPointerDownHandler>(target)?.OnPointerDown(data);
+            Handler<IPointerUpHandler>(target)?.OnPointerUp(data);
+            Handler<IPointerClickHandler>(target)?.OnPointerClick(data);
+            foreach (UI.Selectable selectable in target.GetComponents<UI.Selectable>())
+            {
+                if (!selectable.isActiveAndEnabled || !selectable.interactable) continue;
+                if (selectable is UI.Button button) button.onClick.Invoke();
+                else if (selectable is UI.Toggle toggle) toggle.isOn = !toggle.isOn;
+                else if (selectable is TMPro.TMP_InputField field) field.ActivateInputField();
+            }
+        }
+
+        private static T Handler<T>(GameObject go) where T : class
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                T handler = t.gameObject.GetComponents<T>().FirstOrDefault(h => !(h is Behaviour b) || b.isActiveAndEnabled);
+                if (handler != null) return handler;
+            }
+            return null;
+        }
+    }
+}
