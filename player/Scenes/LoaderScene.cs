@@ -114,14 +114,16 @@ namespace MelsaVo.Player
             field.characterLimit = 12;
             field.onValueChanged.On(new UnityAction<string>(profiles.ProfileNameInputFieldValueChanged));
             profiles.Set("profileNameInputField", field);
-            profiles.Set("addProfileButtonCreateProfileWindow", StateButton("Create", createWindow, new UnityAction(profiles.CreateProfile)));
+            ButtonState create = StateButton("Create", createWindow, new UnityAction(profiles.CreateProfile));
+            create.Button.onClick.On(new UnityAction<bool>(profiles.EnableCreateProfileWindow), false);
+            profiles.Set("addProfileButtonCreateProfileWindow", create);
             profiles.Set("closeProfileButtonCreateProfileWindow", StateButton("Close Create", createWindow, new UnityAction<bool>(profiles.EnableCreateProfileWindow), false));
             profiles.Set("extraCreateProfileWindowTextObject", Text("Name Used Text", createWindow, "This name is already used", false).gameObject);
 
             GameObject deleteWindow = Ui("Delete Profile Window", go, false);
             profiles.Set("deleteProfileWindow", Window(deleteWindow, "Delete Profile"));
             profiles.Set("deleteProfileWindowText", Text("Question", deleteWindow));
-            Button("Yes Delete", deleteWindow, new UnityAction(profiles.DeleteProfile));
+            Button("Yes Delete", deleteWindow, new UnityAction(profiles.DeleteProfile)).onClick.On(new UnityAction<bool>(profiles.EnableDeleteProfileWindow), false);
             Button("No Delete", deleteWindow, new UnityAction<bool>(profiles.EnableDeleteProfileWindow), false);
         }
 

@@ -8,6 +8,7 @@ namespace MelsaVo.Player
         public static void Register()
         {
             Engine.RegisterScene(MelsaVo.Scenes.Loader, LoaderScene.Build);
+            Engine.RegisterScene(MelsaVo.Scenes.Title, TitleScene.Build);
         }
     }
 }
