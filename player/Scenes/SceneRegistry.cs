@@ -9,6 +9,7 @@ namespace MelsaVo.Player
         {
             Engine.RegisterScene(MelsaVo.Scenes.Loader, LoaderScene.Build);
             Engine.RegisterScene(MelsaVo.Scenes.Title, TitleScene.Build);
+            Engine.RegisterScene(MelsaVo.Scenes.Map, MapScene.Build);
         }
     }
 }

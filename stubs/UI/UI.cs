@@ -14,8 +14,10 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
+        private float fillAmountValue = 1f;
+
         public Sprite sprite;
-        public float fillAmount = 1f;
+        public float fillAmount { get => fillAmountValue; set => fillAmountValue = Mathf.Clamp01(value); }
         public bool preserveAspect;
     }
 

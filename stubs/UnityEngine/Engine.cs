@@ -143,6 +143,14 @@ namespace UnityEngine
             FillFields(component, component.GetType(), 0);
         }
 
+        /// <summary>A [Serializable] class as scene data holds it: its serialized strings, lists, events and classes are never null.</summary>
+        public static T CreateSerialized<T>() where T : new()
+        {
+            T value = new T();
+            FillFields(value, typeof(T), 0);
+            return value;
+        }
+
         private static void FillFields(object target, Type type, int depth)
         {
             foreach (FieldInfo field in SerializedFields(type))

@@ -343,11 +343,16 @@ namespace UnityEngine
         private readonly List<(string state, float time, GameObject target, bool active)> activations = new List<(string, float, GameObject, bool)>();
         private readonly List<(string parameter, bool value, string state)> transitions = new List<(string, bool, string)>();
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        private string defaultState;
         private string state;
         private float stateTime;
 
         /// <summary>Scene data: a state with its length in seconds and its animation events (time, method name).</summary>
-        public void AddState(string name, float length, params (float time, string method)[] events) => states[name] = (length, events.ToList());
+        public void AddState(string name, float length, params (float time, string method)[] events)
+        {
+            if (states.Count == 0) defaultState = name;
+            states[name] = (length, events.ToList());
+        }
 
         /// <summary>Scene data: a state's curve that shows or hides an object at a time.</summary>
         public void AddActivation(string state, float time, GameObject target, bool active) => activations.Add((state, time, target, active));
@@ -386,6 +391,7 @@ namespace UnityEngine
 
         internal void Advance(float dt)
         {
+            if (state == null && defaultState != null) Play(defaultState);
             if (state == null) return;
             float before = stateTime;
             stateTime += dt;

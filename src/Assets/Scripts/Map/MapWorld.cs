@@ -16,6 +16,10 @@ namespace MelsaVo
 
         public void CheckOpenState()
         {
+            for (int i = 0; i < levelGroups.Count; i++)
+            {
+                levelGroups[i].InitializeNumberStars();
+            }
         }
     }
 }
