@@ -15,11 +15,12 @@ namespace MelsaVo.Player
 
         public static void Build()
         {
-            BuildGame();
+            // The profiles start before the game, so that the music starts at the loaded profile's volume.
             BuildAudio();
             BuildLoadingScreen();
             BuildOptions();
             BuildProfiles();
+            BuildGame();
             BuildTrophiesWindows();
             BuildStore();
             BuildSplashScreens();
@@ -80,8 +81,9 @@ namespace MelsaVo.Player
             music.onValueChanged.On(new UnityAction<float>(options.MusicSliderValueChanged));
             Slider sound = Slider("Sound Slider", window);
             sound.onValueChanged.On(new UnityAction<float>(options.SoundSliderValueChanged));
+            // The full screen toggle shows the screen's state (the controller sets it); its click asks for the change.
             Toggle fullscreen = Toggle("Fullscreen Toggle", window);
-            fullscreen.onValueChanged.On(new UnityAction(options.FullscreenValueChange));
+            fullscreen.gameObject.Add<Button>().onClick.On(new UnityAction(options.FullscreenValueChange));
             Toggle cursor = Toggle("Cursor Toggle", window);
             cursor.onValueChanged.On(new UnityAction<bool>(options.CursorToggleValueChange));
             Button("Close Options", window, new UnityAction<bool>(options.EnableOptionsWindows), false);

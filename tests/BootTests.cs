@@ -1,0 +1,55 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace MelsaVo.Tests
+{
+    public class BootTests
+    {
+        [Fact]
+        public void SplashScreensSkipByKeyThenTheLoadingScreenLoadsTheTitle()
+        {
+            Play.Start();
+            Play.Run("wait 0.5");
+            Assert.Equal("en", Game.Instance.Language);
+            Assert.True(AudioController.Instance.MusicSource.isPlaying);
+            Assert.True(Play.IsShown("Splash 1"));
+
+            Play.Run("key Space", "wait 0.2");
+            Assert.True(Play.IsShown("Splash 2"));
+            Play.Run("key Space", "wait 0.2");
+            Assert.True(Play.IsShown("Loading Screen/Loading"));
+
+            Play.Run("wait 3");
+            Assert.Equal(Scenes.Title, ScenesController.GetActiveSceneName());
+            Assert.False(Play.IsShown("Loading Screen/Loading"));
+            Assert.True(Play.IsShown("Create Profile Window"));
+        }
+
+        [Fact]
+        public void AutoLocalizationTakesTheSystemLanguage()
+        {
+            string dataPath = Application.dataPath;
+            SystemLanguage language = Application.systemLanguage;
+            string folder = Path.Combine(Path.GetTempPath(), "solvolia-tests", System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Resources"));
+            File.WriteAllText(Path.Combine(folder, "Resources", "Game.xml"), "<game language=\"en\" autoLocalization=\"true\" />");
+            try
+            {
+                Application.dataPath = folder;
+                Application.systemLanguage = SystemLanguage.German;
+                Play.Start();
+                Play.Run("wait 0.1");
+                Assert.Equal("de", Game.Instance.Language);
+            }
+            finally
+            {
+                Application.dataPath = dataPath;
+                Application.systemLanguage = language;
+            }
+            // No texts for German here: the English ones stand in.
+            Localizator.Initialize();
+            Assert.Equal("Player", Localizator.GetText("profile_default_name"));
+        }
+    }
+}
