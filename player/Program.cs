@@ -38,6 +38,8 @@ namespace MelsaVo.Player
         public static void Start()
         {
             Engine.Reset();
+            // The desktop settings key that Windows holds for every user (Mono's registry stands in for Windows').
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Control Panel\Desktop")?.Close();
             SceneRegistry.Register();
             Engine.LoadSceneNow(MelsaVo.Scenes.Loader);
         }
@@ -58,6 +60,7 @@ namespace MelsaVo.Player
                     GameObject target = Find(argument);
                     if (target == null) return "no active object '" + argument + "'\n";
                     Engine.Click(target);
+                    Engine.Step();
                     Engine.Step();
                     return "";
                 case "key":

@@ -31,7 +31,7 @@ namespace MelsaVo.Player
         {
             Game game = Go("Game").Add<Game>();
             game.Set("levelInWorldCount", 40).Set("maxProfileCount", 4).Set("minimalLevel", 1).Set("maximumLevel", 200)
-                .Set("skillsCount", 4).Set("itemsCount", 5).Set("dialogsCount", 12).Set("tutorialPagesOnMapCount", 1).Set("comicsCount", 6);
+                .Set("skillsCount", 4).Set("itemsCount", 5).Set("dialogsCount", 12).Set("Title", true).Set("tutorialPagesOnMapCount", 1).Set("comicsCount", 6);
             for (int i = 0; i < TrophyTargets.Length; i++)
             {
                 game.TrophiesData.Add(new TrophyData { Type = (TrophiesTypes)(i + 1), QuantityToGet = TrophyTargets[i] });

@@ -81,6 +81,7 @@ namespace MelsaVo.Player
                 (2, 0, LevelStates.Open, new[] { "dialog_2_step_1" }), (3, 0, LevelStates.Open, new[] { "dialog_3_step_1" }),
                 (4, 0, LevelStates.Open, new[] { "dialog_4_step_1" }), (5, 0, LevelStates.Open, new[] { "dialog_5_step_1" }));
             dialogs.ClosingDialogEvent.On(new UnityAction(controller.CheckAvailableTutorial));
+            ComicsView.Build(canvas, true);
             foreach (MapWorld world in map.world)
             {
                 OpenWorld(world, dialogs);

@@ -9,7 +9,10 @@ namespace MelsaVo.Player
         {
             Engine.RegisterScene(MelsaVo.Scenes.Loader, LoaderScene.Build);
             Engine.RegisterScene(MelsaVo.Scenes.Title, TitleScene.Build);
+            Engine.RegisterScene(MelsaVo.Scenes.Minigame, MinigameScene.Build);
+            PauseWindow.Register();
             Engine.RegisterScene(MelsaVo.Scenes.Map, MapScene.Build);
+            Engine.RegisterScene(MelsaVo.Scenes.Trophies, TrophiesScene.Build);
         }
     }
 }

@@ -26,8 +26,8 @@ namespace MelsaVo.Player
             }
 
             ScrollRectMover mover = view.Add<ScrollRectMover>();
-            mover.Set("scrollRect", scroll).Set("basePosition", new Vector3(400, 0, 0)).Set("stepSize", new Vector3(600, 0, 0))
-                .Set("minStepCount", 0).Set("maxStepCount", 1).Set("currentStep", 0);
+            mover.Set("scrollRect", scroll).Set("basePosition", new Vector3(400, 0, 0)).Set("stepSize", new Vector3(400, 0, 0))
+                .Set("minStepCount", 0).Set("maxStepCount", 2).Set("currentStep", 0);
             mover.Set("nextPage", StateButton("Next Page", window, new UnityAction(mover.ScrollToNextItem)));
             mover.Set("previousPage", StateButton("Previous Page", window, new UnityAction(mover.ScrollToPreviousItem)));
             store.Set("scrollRectMover", mover);

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.Events;
+using static MelsaVo.Player.SceneKit;
 
 namespace MelsaVo.Player
 {
@@ -7,6 +9,11 @@ namespace MelsaVo.Player
     {
         public static void Build(GameObject window)
         {
+            ComicsController comics = ComicsView.Build(window, false);
+            foreach (var comic in ComicsView.Comics)
+            {
+                Button("Story " + comic.id, window, new UnityAction<int>(comics.EnableComicsWithId), comic.id);
+            }
         }
     }
 }

@@ -22,8 +22,8 @@ namespace UnityEngine.EventSystems
     {
         private static GameObject hovered;
 
-        /// <summary>A click on a UI object: enter, down, up and click go to the first object up the hierarchy that handles each.</summary>
-        internal static void Click(GameObject target)
+        /// <summary>The press of a click on a UI object: enter and down go to the first object up the hierarchy that handles each.</summary>
+        internal static void Press(GameObject target)
         {
             PointerEventData data = new PointerEventData { position = target.transform.position, pointerPress = target };
             if (hovered != target)
@@ -33,6 +33,12 @@ namespace UnityEngine.EventSystems
                 Handler<IPointerEnterHandler>(target)?.OnPointerEnter(data);
             }
             Handler<IPointerDownHandler>(target)?.OnPointerDown(data);
+        }
+
+        /// <summary>The release of a click: up and click, then the button, toggle or input field takes it.</summary>
+        internal static void Release(GameObject target)
+        {
+            PointerEventData data = new PointerEventData { position = target.transform.position, pointerPress = target };
             Handler<IPointerUpHandler>(target)?.OnPointerUp(data);
             Handler<IPointerClickHandler>(target)?.OnPointerClick(data);
             foreach (UI.Selectable selectable in target.GetComponents<UI.Selectable>())

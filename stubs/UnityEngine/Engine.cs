@@ -28,6 +28,7 @@ namespace UnityEngine
         private static int building;
         private static GameObject hovered;
         private static GameObject clicked;
+        private static GameObject released;
 
         public static int FrameCount { get; private set; }
         public static bool QuitRequested { get; internal set; }
@@ -94,7 +95,7 @@ namespace UnityEngine
             loadings.Clear();
             contacts.Clear();
             building = 0;
-            hovered = clicked = null;
+            hovered = clicked = released = null;
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
@@ -707,8 +708,15 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>The press goes to the object in the frame of the click, the release (and the UI's click) in the next frame.</summary>
         private static void MouseEvents()
         {
+            if (released != null)
+            {
+                GameObject up = released;
+                released = null;
+                if (up.activeInHierarchy) EventSystems.EventSystem.Release(up);
+            }
             if (clicked == null) return;
             GameObject target = clicked;
             clicked = null;
@@ -720,7 +728,8 @@ namespace UnityEngine
                 SendMessage(target, "OnMouseEnter", null);
             }
             if (target.GetComponents<Collider2D>().Any(c => c.enabled)) SendMessage(target, "OnMouseDown", null);
-            EventSystems.EventSystem.Click(target);
+            EventSystems.EventSystem.Press(target);
+            released = target;
         }
 
         private static void Physics()

@@ -91,7 +91,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static bool mouseDown;
-        private static bool mouseUpNext;
         private static bool mouseUp;
 
         public static Vector3 mousePosition { get; internal set; }
@@ -109,15 +108,14 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             keysDown.Clear();
-            mouseUp = mouseUpNext;
-            mouseUpNext = mouseDown;
+            mouseUp = mouseDown;
             mouseDown = false;
         }
 
         internal static void Reset()
         {
             keysDown.Clear();
-            mouseDown = mouseUp = mouseUpNext = false;
+            mouseDown = mouseUp = false;
             mousePosition = Vector3.zero;
         }
     }
@@ -329,6 +327,18 @@ namespace UnityEngine
                 property.Writable = true;
                 return property;
             }
+
+            /// <summary>Unity's hooks: OnBeforeSerialize before an object is written, OnAfterDeserialize after it is read.</summary>
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                JsonContract contract = base.CreateContract(objectType);
+                if (typeof(ISerializationCallbackReceiver).IsAssignableFrom(objectType))
+                {
+                    contract.OnSerializingCallbacks.Add((o, context) => ((ISerializationCallbackReceiver)o).OnBeforeSerialize());
+                    contract.OnDeserializedCallbacks.Add((o, context) => ((ISerializationCallbackReceiver)o).OnAfterDeserialize());
+                }
+                return contract;
+            }
         }
     }
 
@@ -339,7 +349,7 @@ namespace UnityEngine
     /// <summary>Stand-in for Unity's Animator: the states the scene gives it (length and events), played through frame by frame.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, (float length, List<(float time, string method)> events)> states = new Dictionary<string, (float, List<(float, string)>)>();
+        private readonly Dictionary<string, (float length, List<(float time, string method, object argument)> events)> states = new Dictionary<string, (float, List<(float, string, object)>)>();
         private readonly List<(string state, float time, GameObject target, bool active)> activations = new List<(string, float, GameObject, bool)>();
         private readonly List<(string parameter, bool value, string state)> transitions = new List<(string, bool, string)>();
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -351,8 +361,11 @@ namespace UnityEngine
         public void AddState(string name, float length, params (float time, string method)[] events)
         {
             if (states.Count == 0) defaultState = name;
-            states[name] = (length, events.ToList());
+            states[name] = (length, events.Select(e => (e.time, e.method, (object)null)).ToList());
         }
+
+        /// <summary>Scene data: an animation event of a state that passes its parameter (float, int, string or object, as Unity's AnimationEvent).</summary>
+        public void AddEvent(string state, float time, string method, object argument) => states[state].events.Add((time, method, argument));
 
         /// <summary>Scene data: a state's curve that shows or hides an object at a time.</summary>
         public void AddActivation(string state, float time, GameObject target, bool active) => activations.Add((state, time, target, active));
@@ -408,7 +421,7 @@ namespace UnityEngine
             }
             foreach (var e in data.events)
             {
-                if (e.time > from && e.time <= to && state == current && !destroyed) Engine.SendMessage(gameObject, e.method, null);
+                if (e.time > from && e.time <= to && state == current && !destroyed) Engine.SendMessage(gameObject, e.method, e.argument);
             }
         }
     }

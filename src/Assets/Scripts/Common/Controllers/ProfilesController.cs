@@ -141,7 +141,7 @@ namespace MelsaVo
             }
             for (int i = 0; i < Game.Instance.ItemsCount; i++)
             {
-                profile.ProfileData.Items.Add(new AchievedObject(i + 1, false));
+                profile.ProfileData.Items.Add(new AchievedObject(i, false));
             }
             for (int i = 0; i < Game.Instance.DialogsCount; i++)
             {
@@ -205,7 +205,7 @@ namespace MelsaVo
             }
             for (int i = 0; i < Game.Instance.ItemsCount; i++)
             {
-                profile.ProfileData.Items.Add(new AchievedObject(i + 1, false));
+                profile.ProfileData.Items.Add(new AchievedObject(i, false));
             }
             for (int i = 0; i < Game.Instance.ComicsCount; i++)
             {

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Xunit;
+using static MelsaVo.Player.SceneKit;
+
+namespace MelsaVo.Tests
+{
+    /// <summary>The scene behaviours: through the scene that places them, else held on objects as a scene would hold them.</summary>
+    public class BehaviourTests
+    {
+        [Fact]
+        public void CoinsFlyToThePanelThatFollowsTheProfileAndATriggerComparesThem()
+        {
+            Play.StartWithProfile();
+            int coins = Play.Profile.GetCurrency(CurrencyTypes.Coins).Quantity;
+            GameObject hud = Ui("Hud", (Transform)null, false);
+            GameObject panelObject = Ui("Coins Panel", hud).At(500, 300);
+            CurrencyPanel panel = panelObject.Add<CurrencyPanel>().Set("type", CurrencyTypes.Coins).Set("initialPanelText", "x").Set("panelText", Text("Coins", panelObject));
+            GameObject buy = Button("Buy", hud).gameObject;
+            CurrencyDependenceTrigger trigger = hud.Add<CurrencyDependenceTrigger>().Set("currencyType", CurrencyTypes.Coins).Set("value", coins + 100)
+                .Set("booleanOperationType", BooleanOperationTypes.GreaterOrEqual);
+            trigger.ConditionMet.On(new UnityAction<bool>(buy.SetActive), true);
+            trigger.ConditionNotMet.On(new UnityAction<bool>(buy.SetActive), false);
+            GameObject coinObject = Ui("Coin", hud);
+            CurrencyMovingObject coin = coinObject.Add<CurrencyMovingObject>().Set("mainSpriteRenderer", coinObject.Add<SpriteRenderer>()).Set("currentCurrency", new Currency(CurrencyTypes.Coins, 100));
+            hud.SetActive(true);
+            Assert.Contains("Coins: \"x" + coins + "\"", Play.Run("wait 0.1", "show"));
+            Assert.False(Play.IsShown("Hud/Buy"));
+
+            coin.MoveTo(panel.transform.localPosition, 0.5f, Vector3.one * 0.5f, new Vector2(30, 30), () => Play.Profile.AddCurrency(coin.CurrentCurrency));
+            Assert.Equal("CurrencyMovingType2", AudioController.Instance.SoundSource.LastOneShot.name);
+            string screen = Play.Run("wait 1", "show");
+            Assert.False(coinObject.activeSelf);
+            Assert.True(Vector3.Distance(panel.transform.localPosition, coin.transform.localPosition) <= 0.1f);
+            Assert.Contains("Coins: \"x" + (coins + 100) + "\"", screen);
+            Assert.True(Play.IsShown("Hud/Buy"));
+        }
+
+        [Fact]
+        public void ScrollingMovesTheContentAndWhatFollowsIt()
+        {
+            Play.StartWithProfile();
+            Play.Run("click Play", "wait 3");
+            TransformDependence parallax = Ui("Parallax", Play.Find("Map View")).Add<TransformDependence>().Set("type", DependenceTypes.X)
+                .Set("maximumValue", new Vector3(400, 0, 0)).Set("targetTransformDependence", Play.Find("Worlds").transform)
+                .Set("minimumDependenceValue", new Vector3(-2000, 0, 0)).Set("maximumDependenceValue", new Vector3(2000, 0, 0));
+            Assert.Contains("World Name: \"Sunny Coast\"", Play.Run("click Next World", "wait 1", "show"));
+            Assert.Equal(new Vector3(300, 0, 0), parallax.transform.localPosition);
+
+            GameObject view = Ui("Levels View", (Transform)null, false);
+            ((RectTransform)view.transform).sizeDelta = new Vector2(400, 600);
+            ScrollRect scrollRect = view.Add<ScrollRect>();
+            scrollRect.horizontal = false;
+            scrollRect.content = (RectTransform)Ui("Levels", view).transform;
+            scrollRect.content.sizeDelta = new Vector2(400, 2600);
+            Scroll scroll = view.Add<Scroll>().Set("scrollRect", scrollRect).Set("scrollbar", Ui("Scrollbar", view).Add<Scrollbar>());
+            ScrollDependence marker = Ui("Marker", view).Add<ScrollDependence>().Set("scrollRect", scrollRect).Set("minimumValue", new Vector3(0, -250, 0)).Set("maximumValue", new Vector3(0, 250, 0));
+            scrollRect.onValueChanged.On(new UnityAction<Vector2>(scroll.OnScrollRectValueChanged));
+            scrollRect.onValueChanged.On(new UnityAction<Vector2>(marker.UpdateDependence));
+            view.SetActive(true);
+            scroll.ScrollTo((RectTransform)Ui("Level 30", scrollRect.content).At(0, 975).transform);
+            Assert.Equal(0.75f, scroll.Scrollbar.value, 3);
+            Assert.Equal(125f, marker.transform.localPosition.y, 3);
+        }
+
+        [Fact]
+        public void BarsRulersAndLayoutsPlaceTheirObjects()
+        {
+            Play.Start();
+            GameObject bar = Ui("Progress Bar");
+            FilledSizeBar fill = bar.Add<FilledSizeBar>().Set("rectTransform", (RectTransform)Ui("Fill", bar).transform).Set("minimumSize", new Vector2(0, 20))
+                .Set("maximumSize", new Vector2(300, 20)).Set("maximumPosition", new Vector3(150, 0, 0));
+            fill.SetToValue(0.5f);
+            Play.Run("wait 4");
+            Assert.Equal(new Vector2(150, 20), fill.RectTransform.sizeDelta);
+            Assert.Equal(new Vector3(75, 0, 0), fill.RectTransform.localPosition);
+
+            GameObject marker = Ui("Marker", bar), star = Image("Star", bar, false).gameObject;
+            ProgressRuler move = Data<ProgressRuler>(), show = Data<ProgressRuler>();
+            move.InfluenceObjects.Add(marker);
+            move.StartPositions.Add(Vector3.zero);
+            move.FinishPositions.Add(new Vector3(200, 0, 0));
+            show.Type = ProgressTypes.Show;
+            show.ResponseValues = 0.5f;
+            show.InfluenceObjects.Add(star);
+            move.Initalize(0.25f);
+            show.Initalize(0.25f);
+            Assert.Equal(new Vector3(50, 0, 0), marker.transform.localPosition);
+            Assert.False(star.activeSelf);
+            show.Initalize(0.5f);
+            Assert.True(star.activeSelf);
+
+            Impact impact = Ui("Cursor", bar).At(10, 10).Add<Impact>().Set("isLoccal", true);
+            impact.SetPositionY(40);
+            Assert.Equal(new Vector3(10, 40, 0), impact.transform.localPosition);
+
+            GameObject levels = Ui("Levels", (Transform)null, false);
+            MapLevelsSpaceMaker maker = levels.Add<MapLevelsSpaceMaker>().Set("startPosition", new Vector3(-200, 0, 0)).Set("step", new Vector3(100, 50, 0));
+            for (int i = 1; i <= 3; i++) ((List<GameObject>)maker.Get("levelsObjects")).Add(Ui("Level " + i, levels));
+            levels.SetActive(true);
+            Assert.Equal(new Vector3(0, 100, 0), Play.Find("Levels/Level 3").transform.localPosition);
+        }
+
+        [Fact]
+        public void TheKingStampCardAndTheSpineCharacterShowTheirState()
+        {
+            Play.Start();
+            GameObject card = Go("King Stamp Card", (Transform)null, false);
+            GameplayCardEffect effect = card.Add<GameplayCardEffect>().Set("cardEffectParameterBackText", Text("Back Parameter", card)).Set("cardEffectParameterFrontText", Text("Front Parameter", card));
+            card.Add<KingCheck>().Set("kingObj", Go("King", card)).Set("qeenObj", Go("Queen", card)).Set("jaletObj", Go("Jack", card)).Set("kingCardEffect", effect);
+            card.SetActive(true);
+            effect.Initialize(CardEffects.KingStamp, 5, null);
+            Play.Run("wait 0.1");
+            Assert.False(Play.IsShown("King Stamp Card/Jack") || Play.IsShown("King Stamp Card/Queen"));
+            Assert.True(Play.IsShown("King Stamp Card/King"));
+
+            GameObject melsa = Go("Melsa");
+            SkeletonAnimation skeleton = melsa.Add<SkeletonAnimation>();
+            SpineAnimationPlayer player = melsa.Add<SpineAnimationPlayer>().Set("skeletonAnimation", skeleton);
+            Button("Wave", Ui("Canvas"), new UnityAction<string>(player.PlayAnimation), "Wave");
+            Play.Run("click Wave");
+            Assert.Equal("Wave", skeleton.AnimationState.GetCurrent(1).Animation);
+        }
+
+        [Fact]
+        public void JsonUtilityRunsTheSerializationHooksAndWritesAnAffect()
+        {
+            Play.Start();
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                Go("Workshop").Add<WorkshopController>();
+                Play.Run("wait 0.1");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.DoesNotContain("Exception", log.ToString());
+
+            Game.Instance.RecoveryLifeTime = System.TimeSpan.FromMinutes(30);
+            Assert.Contains("\"timeSpanString\":\"00:30:00\"", JsonUtility.ToJson(Game.Instance.RecoveryLifeTime));
+            Assert.Equal(System.TimeSpan.FromMinutes(90), (System.TimeSpan)JsonUtility.FromJson<TimeSpan>("{\"timeSpanString\":\"01:30:00\"}"));
+        }
+    }
+}
