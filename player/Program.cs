@@ -59,7 +59,9 @@ namespace MelsaVo.Player
                 case "click":
                     GameObject target = Find(argument);
                     if (target == null) return "no active object '" + argument + "'\n";
+                    // The press, the release, and the frame that shows what the click started.
                     Engine.Click(target);
+                    Engine.Step();
                     Engine.Step();
                     Engine.Step();
                     return "";
@@ -105,8 +107,22 @@ namespace MelsaVo.Player
 
         private static bool Matches(Transform t, string[] names, int index)
         {
-            if (t == null || t.name != names[index]) return false;
+            if (t == null || !NameMatches(t, names[index])) return false;
             return index == 0 || Matches(t.parent, names, index - 1);
+        }
+
+        /// <summary>A name, or "NAME#N" for the N-th active object of that name among its siblings, as `show` numbers them.</summary>
+        private static bool NameMatches(Transform t, string name)
+        {
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int number)) return t.name == name.Substring(0, hash) && SiblingNumber(t) == number;
+            return t.name == name;
+        }
+
+        private static int SiblingNumber(Transform t)
+        {
+            IEnumerable<Transform> siblings = t.parent != null ? t.parent.Cast<Transform>() : Engine.ActiveObjects().Where(g => g.transform.parent == null).Select(g => g.transform);
+            return siblings.Where(s => s.gameObject.activeInHierarchy && s.name == t.name).TakeWhile(s => s != t).Count() + 1;
         }
 
         private static Type FindType(string name) =>
@@ -182,7 +198,8 @@ namespace MelsaVo.Player
                     case GameplayCard card: details.Add(DescribeCard(card)); break;
                 }
             }
-            text.Append(new string(' ', depth * 2)).Append(t.name);
+            int number = SiblingNumber(t);
+            text.Append(new string(' ', depth * 2)).Append(t.name).Append(number > 1 ? "#" + number : "");
             if (details.Count > 0) text.Append(": ").Append(string.Join(", ", details));
             text.AppendLine();
             foreach (Transform child in t) Describe(child, depth + 1, text);

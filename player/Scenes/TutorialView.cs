@@ -22,6 +22,11 @@ namespace MelsaVo.Player
                 step.MaxNoActionTime = 10f;
                 Text("Text", stepObject, steps[i]);
                 step.Objects.Add(Button("Next Step", stepObject, new UnityAction(page.NextStep)));
+                // Left alone too long, the step points at its button.
+                GameObject arrow = Image("Hint Arrow", stepObject, false).gameObject;
+                ParameterizedEvent noAction = Data<ParameterizedEvent>();
+                noAction.MainEvent.On(new UnityAction<bool>(arrow.SetActive), true);
+                step.NoActionEvents.Add(noAction);
                 Button("Skip Tutorial", stepObject, new UnityAction(tutorial.Skip));
             }
             page.PageSteps.AddRange(pageObject.GetComponentsInChildren<TutorialStep>(true));
