@@ -24,7 +24,7 @@ namespace MelsaVo.Player
             BuildTrophiesWindows();
             BuildStore();
             BuildSplashScreens();
-            Go("Main Camera").Add<Camera>().gameObject.Add<MainCameraController>().tag = "MainCamera";
+            MainCamera();
         }
 
         private static void BuildGame()

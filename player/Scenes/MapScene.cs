@@ -15,7 +15,7 @@ namespace MelsaVo.Player
 
         public static void Build()
         {
-            Go("Main Camera").Add<Camera>().gameObject.Add<MainCameraController>().tag = "MainCamera";
+            MainCamera();
             GameObject canvas = Ui("Map Canvas");
             canvas.Add<Canvas>();
             MapController controller = canvas.Add<MapController>();

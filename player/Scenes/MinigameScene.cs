@@ -27,7 +27,7 @@ namespace MelsaVo.Player
 
         public static void Build()
         {
-            Go("Main Camera").Add<Camera>().gameObject.Add<MainCameraController>().tag = "MainCamera";
+            MainCamera();
             GameObject canvas = Ui("Minigame Canvas");
             canvas.Add<Canvas>();
             MinigameController controller = canvas.Add<MinigameController>();

@@ -9,7 +9,7 @@ namespace MelsaVo.Player
     {
         public static void Build()
         {
-            Go("Main Camera").Add<Camera>().gameObject.Add<MainCameraController>().tag = "MainCamera";
+            MainCamera();
             GameObject canvas = Ui("Title Canvas");
             canvas.Add<Canvas>();
             LogoController logo = Ui("Logo", canvas).Add<LogoController>();

@@ -9,7 +9,7 @@ namespace MelsaVo.Player
     {
         public static void Build()
         {
-            Go("Main Camera").Add<Camera>().gameObject.Add<MainCameraController>().tag = "MainCamera";
+            MainCamera();
             GameObject canvas = Ui("Trophies Canvas");
             canvas.Add<Canvas>();
             TrophiesController controller = canvas.Add<TrophiesController>();
