@@ -59,6 +59,7 @@ namespace MelsaVo.Player
                 case "click":
                     GameObject target = Find(argument);
                     if (target == null) return "no active object '" + argument + "'\n";
+                    target = ColliderOf(target);
                     // The press, the release, and the frame that shows what the click started.
                     Engine.Click(target);
                     Engine.Step();
@@ -103,6 +104,13 @@ namespace MelsaVo.Player
         {
             string[] names = path.Split('/');
             return Engine.ActiveObjects().FirstOrDefault(go => Matches(go.transform, names, names.Length - 1));
+        }
+
+        /// <summary>What a click on the object hits: itself, or else its collider on a child (a card holds its collider on a child).</summary>
+        private static GameObject ColliderOf(GameObject target)
+        {
+            if (target.GetComponent<Collider2D>() != null || target.GetComponent<Selectable>() != null) return target;
+            return target.GetComponentsInChildren<Collider2D>().FirstOrDefault(c => c.enabled)?.gameObject ?? target;
         }
 
         private static bool Matches(Transform t, string[] names, int index)
@@ -202,13 +210,19 @@ namespace MelsaVo.Player
             text.Append(new string(' ', depth * 2)).Append(t.name).Append(number > 1 ? "#" + number : "");
             if (details.Count > 0) text.Append(": ").Append(string.Join(", ", details));
             text.AppendLine();
+            if (t.GetComponent<GameplayCard>() != null) return; // a card is told by its line
             foreach (Transform child in t) Describe(child, depth + 1, text);
         }
 
         private static string DescribeCard(GameplayCard card)
         {
-            string state = card.IsWildCard ? "wild" : card.IsInDeck ? "in deck" : card.IsActive ? "open" : "covered";
-            return "card " + card.Value + (card.IsWildCard ? "" : " of " + card.Suit) + ", " + state + (card.IsPlayable ? "" : ", not playable");
+            GameplayController game = GameplayController.Instance;
+            bool onPile = game != null && game.CardsInCollection.Contains(card), inWildDeck = game != null && game.CardsInWildDeck.Contains(card);
+            bool onField = !card.IsInDeck && !onPile && !inWildDeck;
+            string state = card.IsInDeck ? "in deck" : onPile ? "on the pile" : inWildDeck ? "in the wild deck" : card.IsActive ? "open" : "covered";
+            string effect = card.Effect == null ? "" : ", " + card.Effect.Effect + (card.Effect.CurrentEffectParameter > 0 ? " " + card.Effect.CurrentEffectParameter : "");
+            string temp = card.TempEffect == null ? "" : ", temp " + card.TempEffect.Effect;
+            return "card " + card.Value + (card.IsWildCard ? "" : " of " + card.Suit) + ", " + state + effect + temp + (onField && !card.IsPlayable ? ", not playable" : "");
         }
 
         #endregion

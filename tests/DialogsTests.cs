@@ -31,8 +31,8 @@ namespace MelsaVo.Tests
         public void AClickDuringTheLockTimeDoesNotAdvance()
         {
             Play.StartWithProfile();
-            Play.Run("click Play", "wait 1", "click Close Comics", "click Dialog Background", "click Dialog Background");
-            Assert.Contains("I am Melsa", DialogText);
+            Play.Run("click Play", "wait 4", "click Close Comics", "click Dialog Background", "click Dialog Background");
+            Assert.Contains("Collect the cards", DialogText);
         }
     }
 }

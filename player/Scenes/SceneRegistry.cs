@@ -12,6 +12,8 @@ namespace MelsaVo.Player
             Engine.RegisterScene(MelsaVo.Scenes.Minigame, MinigameScene.Build);
             PauseWindow.Register();
             Engine.RegisterScene(MelsaVo.Scenes.Map, MapScene.Build);
+            Engine.RegisterScene(MelsaVo.Scenes.Gameplay, GameplayScene.Build);
+            GameplayPrefabs.Register();
             Engine.RegisterScene(MelsaVo.Scenes.Trophies, TrophiesScene.Build);
         }
     }

@@ -24,15 +24,22 @@ namespace MelsaVo
 
         public void RequstReceiveItem()
         {
+            WindowBodyText.text = Localizator.GetRegexText("want_to_buy_for_txt", "%s", Price.Quantity.ToString());
+            SetActive(true);
         }
 
         public void ConfirmReceiveItem()
         {
-            
+            if (ProfilesController.Instance.CurrentProfile.GetCurrency(Price.Type).Quantity >= Price.Quantity)
+            {
+                ProfilesController.Instance.CurrentProfile.RemoveCurrency(Price);
+                PurchaseEvent.Invoke();
+            }
+            SetActive(false);
         }
         public void CancelReceiveItem()
         {
-            
+            SetActive(false);
         }
     }
 }
