@@ -103,6 +103,16 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
+        public void TheLevelsTutorialStepWaitsForTheGameplayEventItsParametersName()
+        {
+            Deal(1);
+            Assert.True(Play.IsShown("Tutorial Step 2"));
+            Draw(CardValues.Jack);
+            Assert.True(Play.IsShown("Tutorial Step 3"));
+            Assert.False(Play.IsShown("Tutorial Step 2"));
+        }
+
+        [Fact]
         public void EffectCountersCountDownAndTheEffectsGoWhenTheyAreDone()
         {
             Deal(2);

@@ -77,7 +77,37 @@ namespace MelsaVo.Player
 
             DialogsController dialogs = DialogsView.Build(canvas);
             dialogs.ClosingDialogEvent.On(new UnityAction(controller.LoadLevel));
-            Ui("Tutorial", canvas).Add<TutorialController>();
+            BuildTutorial(canvas, controller);
+        }
+
+        /// <summary>The level's tutorial page: its first steps wait for the gameplay events "Cards Handed Out" and "Card Collected", handed the page's NextStep by their parameterized events.</summary>
+        private static void BuildTutorial(GameObject canvas, GameplayController controller)
+        {
+            TutorialController tutorial = TutorialView.Build(canvas, 1, 0, "The cards are being dealt.", "Click a card one above or one below the top of the pile, or take one from the deck.", "Well done!");
+            TutorialPage page = tutorial.Pages[0];
+            string[] awaited = { "Cards Handed Out", "Card Collected" };
+            for (int i = 0; i < awaited.Length; i++)
+            {
+                page.PageSteps[i].EnabledEvents.Add(GameplayEventAction(awaited[i], page, new UnityAction<object>(controller.AddActionToGameplayEvent)));
+                page.PageSteps[i].DisabledEvents.Add(GameplayEventAction(awaited[i], page, new UnityAction<object>(controller.RemoveActionFromGameplayEvent)));
+            }
+        }
+
+        private static ParameterizedEvent GameplayEventAction(string eventName, TutorialPage page, UnityAction<object> call)
+        {
+            ParameterizedEvent parameterized = Data<ParameterizedEvent>();
+            Parameter name = Data<Parameter>();
+            name.ParameterName = eventName;
+            Parameter action = Data<Parameter>();
+            action.TargetObject = page.gameObject;
+            action.ComponentName = nameof(TutorialPage);
+            action.ParameterName = nameof(TutorialPage.NextStep);
+            action.IsMethod = true;
+            action.DelegateType = DelegatesTypes.Void;
+            parameterized.Parameters.Add(name);
+            parameterized.Parameters.Add(action);
+            parameterized.MainEvent.On(call);
+            return parameterized;
         }
 
         private static CurrencyMovingObject CurrencyMovingObject(GameObject cards, int number)
