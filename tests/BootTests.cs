@@ -24,6 +24,7 @@ namespace MelsaVo.Tests
             Assert.Equal(Scenes.Title, ScenesController.GetActiveSceneName());
             Assert.False(Play.IsShown("Loading Screen/Loading"));
             Assert.True(Play.IsShown("Create Profile Window"));
+            Assert.Equal("Logo en", Play.Find("Logo").GetComponent<UnityEngine.UI.Image>().sprite.name);
         }
 
         [Fact]

@@ -14,6 +14,12 @@ namespace MelsaVo.Player
             canvas.Add<Canvas>();
             LogoController logo = Ui("Logo", canvas).Add<LogoController>();
             logo.Set("currentImage", logo.gameObject.Add<UnityEngine.UI.Image>());
+            foreach (string language in new[] { "en", "ru", "de", "fr" })
+            {
+                LogoObject entry = Data<LogoObject>().Set("key", language);
+                entry.Image = new Sprite { name = "Logo " + language };
+                logo.Logos.Add(entry);
+            }
 
             TitleController title = canvas.Add<TitleController>();
             GameObject menu = Ui("Menu", canvas);
