@@ -50,19 +50,7 @@ namespace UnityEngine
         {
             if (prefabs.TryGetValue(path, out GameObject prefab)) return prefab;
             if (!prefabBuilders.TryGetValue(path, out Func<GameObject> builder)) return null;
-            BuildingAsset = true;
-            building++;
-            try
-            {
-                prefab = builder();
-            }
-            finally
-            {
-                building--;
-                BuildingAsset = false;
-            }
-            prefabs[path] = prefab;
-            return prefab;
+            return prefabs[path] = BuildAsset(builder);
         }
 
         /// <summary>Builds a prefab-like object outside of any scene (never sent messages), as an asset is.</summary>
