@@ -4,7 +4,7 @@ using Xunit;
 
 namespace MelsaVo.Tests
 {
-    public class GameplayTests
+    public partial class GameplayTests
     {
         private static GameplayController Controller => GameplayController.Instance;
 
