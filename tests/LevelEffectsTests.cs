@@ -19,7 +19,7 @@ namespace MelsaVo.Tests
             {
                 Play.Profile.SetCurrentLevel(level);
                 ScenesController.LoadSceneAsync(Scenes.Gameplay);
-                Play.Run("wait 6");
+                Play.Run("wait 4");
 
                 Assert.Equal(level, Controller.CurrentLevel);
                 Assert.Equal((Controller.Level.CardsStates.Count, Controller.Level.CardsInDeckCount - 1, 1),
