@@ -10,7 +10,7 @@ namespace MelsaVo.Tests
         public void ItemsAreBoughtWithCoinsAfterAConfirmation()
         {
             Play.StartWithProfile();
-            Play.Run("click Menu/Store");
+            Play.Run("click Play", "wait 3", "click Map Menu/Store");
             Assert.True(Play.IsShown("Skill 1 Item/Opens In"));
             Assert.True(Play.Find("Skill 1 Item/Buy").GetComponent<ButtonState>().OnDisabled);
             Assert.True(Play.Find("Previous Page").GetComponent<ButtonState>().OnDisabled);
@@ -48,7 +48,7 @@ namespace MelsaVo.Tests
             Play.Profile.AddCurrency(CurrencyTypes.Coins, 5000);
             for (int level = 1; level <= 8; level++) Play.Profile.SetLevelData(level, 0, true, true, false);
             for (int id = 1; id <= 4; id++) Play.Profile.SetSkillEmergedStateWitId(id, true);
-            Play.Run("click Menu/Store");
+            Play.Run("click Play", "wait 3", "click Map Menu/Store");
             for (int id = 1; id <= 4; id++)
             {
                 Play.Run("click Skill " + id + " Item/Buy", "click Yes Buy");

@@ -28,7 +28,6 @@ namespace MelsaVo.Player
             Button("Extras", menu, new UnityAction<bool>(title.EnableExtrasWindow), true);
             Button("Options", menu, new UnityAction<bool>(title.EnableOptionsWindow), true);
             Button("Profiles", menu, new UnityAction<bool>(title.EnableProfilesWindow), true);
-            Button("Store", menu, new UnityAction<bool>(StoreController.Instance.EnableStoryWindow), true);
             Button("Exit", menu, new UnityAction(title.RequestExit));
 
             GameObject extras = Ui("Extras Window", canvas, false);
