@@ -61,6 +61,7 @@ namespace MelsaVo.Tests
             Assert.Single(Play.Profile.ProfileData.CollectedWildCards);
             Click(Joker);
             Click(LevelOneRun.Take(5).ToArray());
+            Assert.Contains("Combo Multiplier: \"1.3\"", Play.Run("show"));
             Play.Run("click Skill 1", "wait 1");
             Click(LevelOneRun.Last());
             Play.Run("wait 6");

@@ -45,6 +45,10 @@ namespace MelsaVo.Player
 
             GameObject combo = Ui("Combo", canvas, false);
             controller.Set("comboObject", combo).Set("comboFilledImage", Image("Combo Fill", combo)).Set("comboMultiplierText", Text("Combo Multiplier", combo));
+            // While the combo shows, its multiplier text follows the gameplay event "Card Collected" (a TutorialStep's events hand the controller's method to it).
+            TutorialStep multiplier = combo.Add<TutorialStep>();
+            multiplier.EnabledEvents.Add(GameplayEventAction("Card Collected", controller, nameof(GameplayController.ResetComboMultiplier), new UnityAction<object>(controller.AddActionToGameplayEvent)));
+            multiplier.DisabledEvents.Add(GameplayEventAction("Card Collected", controller, nameof(GameplayController.ResetComboMultiplier), new UnityAction<object>(controller.RemoveActionFromGameplayEvent)));
             controller.Set("finishComboButtonObject", Text("Finish Combo", canvas, "Combo!", false).gameObject).Set("endComboMovingObject", Ui("End Combo", canvas, false));
 
             GameObject panel = Ui("Coins Panel", canvas);
@@ -88,20 +92,21 @@ namespace MelsaVo.Player
             string[] awaited = { "Cards Handed Out", "Card Collected" };
             for (int i = 0; i < awaited.Length; i++)
             {
-                page.PageSteps[i].EnabledEvents.Add(GameplayEventAction(awaited[i], page, new UnityAction<object>(controller.AddActionToGameplayEvent)));
-                page.PageSteps[i].DisabledEvents.Add(GameplayEventAction(awaited[i], page, new UnityAction<object>(controller.RemoveActionFromGameplayEvent)));
+                page.PageSteps[i].EnabledEvents.Add(GameplayEventAction(awaited[i], page, nameof(TutorialPage.NextStep), new UnityAction<object>(controller.AddActionToGameplayEvent)));
+                page.PageSteps[i].DisabledEvents.Add(GameplayEventAction(awaited[i], page, nameof(TutorialPage.NextStep), new UnityAction<object>(controller.RemoveActionFromGameplayEvent)));
             }
         }
 
-        private static ParameterizedEvent GameplayEventAction(string eventName, TutorialPage page, UnityAction<object> call)
+        /// <summary>The parameters (the gameplay event's name, the method of the target's component) that the call hands a gameplay event.</summary>
+        private static ParameterizedEvent GameplayEventAction(string eventName, Component target, string method, UnityAction<object> call)
         {
             ParameterizedEvent parameterized = Data<ParameterizedEvent>();
             Parameter name = Data<Parameter>();
             name.ParameterName = eventName;
             Parameter action = Data<Parameter>();
-            action.TargetObject = page.gameObject;
-            action.ComponentName = nameof(TutorialPage);
-            action.ParameterName = nameof(TutorialPage.NextStep);
+            action.TargetObject = target.gameObject;
+            action.ComponentName = target.GetType().Name;
+            action.ParameterName = method;
             action.IsMethod = true;
             action.DelegateType = DelegatesTypes.Void;
             parameterized.Parameters.Add(name);
