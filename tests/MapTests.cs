@@ -35,8 +35,7 @@ namespace MelsaVo.Tests
         public void CheatsPayCoinsAndPassTheLastLevel()
         {
             ToMap();
-            Play.Run("click Cheat Coins");
-            Assert.Equal(5000, Play.Profile.GetCurrency(CurrencyTypes.Coins).Quantity);
+            Assert.Contains("Coins Text: \"5000\"", Play.Run("click Cheat Coins", "show"));
             Play.Run("click Cheat Pass Level", "wait 1");
             Assert.True(Group(1, 2).IsOpen);
             Assert.Equal(3, Play.Profile.GetLevelData(1).StarsCount);

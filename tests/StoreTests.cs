@@ -26,7 +26,7 @@ namespace MelsaVo.Tests
             Assert.Equal(500, Coins);
 
             Play.Run("click Card Counter Item/Buy", "click Yes Buy");
-            Assert.Equal(400, Coins);
+            Assert.Contains("Coins Text: \"400\"", Play.Run("show"));
             Assert.True(Play.IsShown("Card Counter Item/Purchased"));
             Assert.True(Play.Profile.GetItemStateWithId(0).Achieved);
 

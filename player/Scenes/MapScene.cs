@@ -61,6 +61,9 @@ namespace MelsaVo.Player
             Button("Back To Title", menu, new UnityAction<string>(controller.LoadScene), MelsaVo.Scenes.Title);
             Button("Cheat Coins", menu, new UnityAction(controller.AddCurrencyCheats));
             Button("Cheat Pass Level", menu, new UnityAction(controller.PassLastLevelCheats));
+            // The profile's coins, that the panel follows (autoUpdate as by default).
+            GameObject coins = Ui("Coins Panel", menu);
+            coins.Add<CurrencyPanel>().Set("type", CurrencyTypes.Coins).Set("panelText", Text("Coins Text", coins, "0"));
 
             GameObject lcWindow = Ui("Level Window", canvas, false);
             controller.lcWindow = lcWindow;
