@@ -66,6 +66,14 @@ namespace MelsaVo.Player
                     Engine.Step();
                     Engine.Step();
                     return "";
+                case "slide":
+                    int space = argument.LastIndexOf(' ');
+                    Slider slider = space > 0 ? Find(argument.Substring(0, space))?.GetComponent<Slider>() : null;
+                    if (slider == null) return "no active slider '" + (space > 0 ? argument.Substring(0, space) : argument) + "'\n";
+                    // A drag: the value moves (within the slider's range) and onValueChanged fires.
+                    if (slider.interactable) slider.value = float.Parse(argument.Substring(space + 1), CultureInfo.InvariantCulture);
+                    Engine.Step();
+                    return "";
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), argument, true));
                     if (argument.Equals("Backspace", StringComparison.OrdinalIgnoreCase)) FocusedField()?.Backspace();
