@@ -56,7 +56,7 @@ namespace MelsaVo
 
         public void PlaySound(AudioKey key)
         {
-            SoundSource.PlayOneShot(GetClip(key), SoundSource.volume);
+            SoundSource.PlayOneShot(GetClip(key));
         }
 
         public void PlayLoopSound(AudioKey key)
