@@ -189,6 +189,12 @@ namespace MelsaVo.Player
         {
             StringBuilder text = new StringBuilder();
             text.AppendLine("== scene " + ScenesController.GetActiveSceneName());
+            AudioController audio = AudioController.Instance;
+            if (audio != null)
+            {
+                AudioClip last = audio.SoundSource.LastSound;
+                text.AppendLine("Audio: " + DescribeAudio("music", audio.MusicSource) + "; " + DescribeAudio("sounds", audio.SoundSource) + (last != null ? ", last " + last.name : ""));
+            }
             foreach (GameObject root in Engine.ActiveObjects().Where(g => g.transform.parent == null))
             {
                 Describe(root.transform, 0, text);
@@ -220,6 +226,14 @@ namespace MelsaVo.Player
             text.AppendLine();
             if (t.GetComponent<GameplayCard>() != null) return; // a card is told by its line
             foreach (Transform child in t) Describe(child, depth + 1, text);
+        }
+
+        /// <summary>What a source plays: its clip, playing or paused, its volume.</summary>
+        private static string DescribeAudio(string label, AudioSource source)
+        {
+            string clip = source.clip != null ? " \"" + source.clip.name + "\"" : "";
+            string state = source.isPlaying ? " playing," : source.isPaused ? " paused," : "";
+            return label + clip + state + " volume " + source.volume.ToString("0.##", CultureInfo.InvariantCulture);
         }
 
         private static string DescribeCard(GameplayCard card)

@@ -33,7 +33,7 @@ namespace MelsaVo.Tests
             Assert.False(Play.IsShown("Hud/Buy"));
 
             coin.MoveTo(panel.transform.localPosition, 0.5f, Vector3.one * 0.5f, new Vector2(30, 30), () => Play.Profile.AddCurrency(coin.CurrentCurrency));
-            Assert.Equal("CurrencyMovingType2", AudioController.Instance.SoundSource.LastOneShot.name);
+            Assert.Contains(", last CurrencyMovingType2", Play.Run("show"));
             string screen = Play.Run("wait 1", "show");
             Assert.False(coinObject.activeSelf);
             Assert.True(Vector3.Distance(panel.transform.localPosition, coin.transform.localPosition) <= 0.1f);

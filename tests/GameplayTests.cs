@@ -96,7 +96,8 @@ namespace MelsaVo.Tests
             Click(covered);
             Assert.False(covered.IsActive);
             Click(Card(CardValues.Ace, CardSuits.Clubs));
-            Assert.Equal(("Mistake", CardValues.Queen), (AudioController.Instance.SoundSource.LastOneShot.name, Pile));
+            Assert.Equal(CardValues.Queen, Pile);
+            Assert.Contains(", last Mistake", Play.Run("show"));
             Click((CardValues.King, CardSuits.Diamonds), (CardValues.Ace, CardSuits.Spades));
             Assert.True(covered.IsActive);
             Click(covered);

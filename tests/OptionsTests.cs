@@ -13,9 +13,9 @@ namespace MelsaVo.Tests
             Assert.True(Play.IsShown("Suit 2/Border"));
             Assert.False(Play.IsShown("Suit 1/Border"));
 
-            Play.Run("call OptionsController.MusicSliderValueChanged 0.8", "call OptionsController.SoundSliderValueChanged 0.2");
-            Assert.Equal(0.8f, AudioController.Instance.MusicSource.volume);
-            Assert.Equal(0.2f, AudioController.Instance.SoundSource.volume);
+            string screen = Play.Run("slide Options Window/Music Slider 0.8", "slide Options Window/Sound Slider 0.2", "show");
+            Assert.Contains("Music Slider: slider 0.8", screen);
+            Assert.Contains("Audio: music \"Music\" playing, volume 0.8; sounds volume 0.2", screen);
 
             Play.Run("click Cursor Toggle");
             Assert.Null(UnityEngine.Cursor.Texture);
@@ -26,7 +26,7 @@ namespace MelsaVo.Tests
             Play.Run("wait 10");
             ProfileData data = Play.Profile.ProfileData;
             Assert.Equal((2, 3, 0.8f, 0.2f, false, false), (data.SelectedSuitIndex, data.SelectedShirtIndex, data.MusicVolumeValue, data.SoundVolumeValue, data.IsCursorEnable, data.IsFullScreenEnable));
-            Assert.Equal(0.8f, AudioController.Instance.MusicSource.volume);
+            Assert.Contains("Audio: music \"Music\" playing, volume 0.8;", Play.Run("show"));
         }
     }
 }

@@ -535,8 +535,9 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
-        public AudioClip LastOneShot { get; private set; }
-        public int OneShotCount { get; private set; }
+
+        /// <summary>The clip that PlayOneShot played last: what the player's `show` tells of the sound, as a speaker would.</summary>
+        internal AudioClip LastSound { get; private set; }
 
         public void Play() { isPlaying = clip != null; isPaused = false; }
         public void Stop() { isPlaying = false; isPaused = false; }
@@ -550,8 +551,7 @@ namespace UnityEngine
                 Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
                 return;
             }
-            LastOneShot = clip;
-            OneShotCount++;
+            LastSound = clip;
         }
     }
 }
