@@ -97,7 +97,7 @@ namespace MelsaVo.Player
             ButtonState hint = StateButton("Hint", canvas, new UnityAction(controller.UseHint));
             hint.gameObject.At(0, -350);
             controller.Set("hintButton", hint).Set("hintButtonImage", hint.GetComponent<Image>())
-                .Set("timeRemainingText", Text("Hint Text", hint.gameObject, Localizator.GetText("hint_button")))
+                .Set("timeRemainingText", Text("Hint Text", hint.gameObject, "Hint"))
                 .Set("speedHintFocuEffect", 1f).Set("timeAwaitedInSec", HintReloadSeconds).Set("hintColorButtonImageForFocus", new Color(1f, 0.9f, 0.3f));
 
             GameObject stars = Image("Stars Explosion", picture, false).gameObject;
