@@ -24,6 +24,10 @@ namespace MelsaVo.Tests
             Assert.Equal(Scenes.Map, ScenesController.GetActiveSceneName());
             Assert.False(Play.IsShown("Comics 2(Clone)"));
             Assert.True(Play.Profile.GetComicsShowedStateWithId(2).Achieved);
+
+            // The last comic waits for the completion of world 1's last level before the next world's (39).
+            for (int level = 2; level <= 39; level++) Play.Profile.SetLevelData(level, level < 39 ? 3 : 0, true, true, level < 39);
+            Assert.Contains("Comics Text: \"The Green Valley was saved.\"", Play.Run("click Cheat Pass Level", "wait 1", "show"));
         }
     }
 }

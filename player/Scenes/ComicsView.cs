@@ -8,7 +8,7 @@ namespace MelsaVo.Player
     public static class ComicsView
     {
         /// <summary>Comic id, the world and level that show it, whether it waits for the level's completion, its frame count.</summary>
-        public static readonly (int id, int level, bool afterComplete, int frames)[] Comics = { (1, 1, false, 2), (2, 2, false, 2), (3, 5, false, 2), (4, 10, false, 2), (5, 20, false, 2), (6, 40, true, 2) };
+        public static readonly (int id, int level, bool afterComplete, int frames)[] Comics = { (1, 1, false, 2), (2, 2, false, 2), (3, 5, false, 2), (4, 10, false, 2), (5, 20, false, 2), (6, 39, true, 2) };
 
         public static ComicsController Build(GameObject canvas, bool autoEnable)
         {
