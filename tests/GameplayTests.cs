@@ -61,6 +61,7 @@ namespace MelsaVo.Tests
             Assert.Single(Play.Profile.ProfileData.CollectedWildCards);
             Click(Joker);
             Click(LevelOneRun.Take(5).ToArray());
+            Assert.Contains("Combo Multiplier: \"1.3\"", Play.Run("show"));
             Play.Run("click Skill 1", "wait 1");
             Click(LevelOneRun.Last());
             Play.Run("wait 6");
@@ -95,7 +96,8 @@ namespace MelsaVo.Tests
             Click(covered);
             Assert.False(covered.IsActive);
             Click(Card(CardValues.Ace, CardSuits.Clubs));
-            Assert.Equal(("Mistake", CardValues.Queen), (AudioController.Instance.SoundSource.LastOneShot.name, Pile));
+            Assert.Equal(CardValues.Queen, Pile);
+            Assert.Contains(", last Mistake", Play.Run("show"));
             Click((CardValues.King, CardSuits.Diamonds), (CardValues.Ace, CardSuits.Spades));
             Assert.True(covered.IsActive);
             Click(covered);
