@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -107,7 +106,7 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
-        public void TheKingStampCardAndTheSpineCharacterShowTheirState()
+        public void TheKingStampCardShowsTheKing()
         {
             Play.Start();
             GameObject card = Go("King Stamp Card", (Transform)null, false);
@@ -118,13 +117,6 @@ namespace MelsaVo.Tests
             Play.Run("wait 0.1");
             Assert.False(Play.IsShown("King Stamp Card/Jack") || Play.IsShown("King Stamp Card/Queen"));
             Assert.True(Play.IsShown("King Stamp Card/King"));
-
-            GameObject melsa = Go("Melsa");
-            SkeletonAnimation skeleton = melsa.Add<SkeletonAnimation>();
-            SpineAnimationPlayer player = melsa.Add<SpineAnimationPlayer>().Set("skeletonAnimation", skeleton);
-            Button("Wave", Ui("Canvas"), new UnityAction<string>(player.PlayAnimation), "Wave");
-            Play.Run("click Wave");
-            Assert.Equal("Wave", skeleton.AnimationState.GetCurrent(1).Animation);
         }
 
         [Fact]

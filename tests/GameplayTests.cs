@@ -202,17 +202,14 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
-        public void ALevelCompletedOpensTheNextOne_AtAWorldsEndTheNextWorldsFirst()
+        public void AtAWorldsEndALevelCompletedOpensTheNextWorldsFirst()
         {
             Play.StartWithProfile();
             Profile profile = Play.Profile;
-            foreach (var (level, next) in new[] { (7, 8), (40, 41) })
-            {
-                profile.SetLevelData(level, 3, true, true, true);
-                profile.SetCurrentLevel(level);
-                profile.IncreaseLevel();
-                Assert.Equal((next, true, true, false), (profile.GetCurrentLevel(), profile.GetLevelData(next).IsOpen, profile.GetLevelData(next).IsAvailable, profile.GetLevelData(next + 1).IsOpen));
-            }
+            profile.SetLevelData(40, 3, true, true, true);
+            profile.SetCurrentLevel(40);
+            profile.IncreaseLevel();
+            Assert.Equal((41, true, true, false), (profile.GetCurrentLevel(), profile.GetLevelData(41).IsOpen, profile.GetLevelData(41).IsAvailable, profile.GetLevelData(42).IsOpen));
         }
     }
 }

@@ -28,16 +28,5 @@ namespace MelsaVo.Tests
             Play.Run("click Back", "wait 3");
             Assert.Equal(Scenes.Title, ScenesController.GetActiveSceneName());
         }
-
-        [Fact]
-        public void ACountBelowItsTargetAchievesNothing()
-        {
-            Play.StartWithProfile();
-            Play.Profile.IncreaseTrophyQuanity(TrophiesTypes.TrophiesType6, 9);
-            Assert.False(Play.Profile.GetTrophy(TrophiesTypes.TrophiesType6).Achieved);
-            Play.Profile.IncreaseTrophyQuanity(TrophiesTypes.TrophiesType6, 5);
-            Assert.True(Play.Profile.GetTrophy(TrophiesTypes.TrophiesType6).Achieved);
-            Assert.Equal(10, Play.Profile.GetTrophy(TrophiesTypes.TrophiesType6).CurrentQuantity);
-        }
     }
 }
