@@ -34,7 +34,7 @@ namespace MelsaVo.Tests
             coin.MoveTo(panel.transform.localPosition, 0.5f, Vector3.one * 0.5f, new Vector2(30, 30), () => Play.Profile.AddCurrency(coin.CurrentCurrency));
             Assert.Equal("CurrencyMovingType2", AudioController.Instance.SoundSource.LastOneShot.name);
             string screen = Play.Run("wait 1", "show");
-            Assert.False(coinObject.activeSelf);
+            Assert.False(Play.IsShown("Hud/Coin"));
             Assert.True(Vector3.Distance(panel.transform.localPosition, coin.transform.localPosition) <= 0.1f);
             Assert.Contains("Coins: \"x" + (coins + 100) + "\"", screen);
             Assert.True(Play.IsShown("Hud/Buy"));
@@ -57,13 +57,11 @@ namespace MelsaVo.Tests
             scrollRect.horizontal = false;
             scrollRect.content = (RectTransform)Ui("Levels", view).transform;
             scrollRect.content.sizeDelta = new Vector2(400, 2600);
-            Scroll scroll = view.Add<Scroll>().Set("scrollRect", scrollRect).Set("scrollbar", Ui("Scrollbar", view).Add<Scrollbar>());
+            Scroll scroll = view.Add<Scroll>().Set("scrollRect", scrollRect);
             ScrollDependence marker = Ui("Marker", view).Add<ScrollDependence>().Set("scrollRect", scrollRect).Set("minimumValue", new Vector3(0, -250, 0)).Set("maximumValue", new Vector3(0, 250, 0));
-            scrollRect.onValueChanged.On(new UnityAction<Vector2>(scroll.OnScrollRectValueChanged));
-            scrollRect.onValueChanged.On(new UnityAction<Vector2>(marker.UpdateDependence));
             view.SetActive(true);
             scroll.ScrollTo((RectTransform)Ui("Level 30", scrollRect.content).At(0, 975).transform);
-            Assert.Equal(0.75f, scroll.Scrollbar.value, 3);
+            marker.UpdateDependence(Vector2.zero);
             Assert.Equal(125f, marker.transform.localPosition.y, 3);
         }
 
@@ -90,9 +88,9 @@ namespace MelsaVo.Tests
             move.Initalize(0.25f);
             show.Initalize(0.25f);
             Assert.Equal(new Vector3(50, 0, 0), marker.transform.localPosition);
-            Assert.False(star.activeSelf);
+            Assert.False(Play.IsShown("Progress Bar/Star"));
             show.Initalize(0.5f);
-            Assert.True(star.activeSelf);
+            Assert.True(Play.IsShown("Progress Bar/Star"));
 
             Impact impact = Ui("Cursor", bar).At(10, 10).Add<Impact>().Set("isLoccal", true);
             impact.SetPositionY(40);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -31,14 +32,14 @@ namespace MelsaVo.Tests
         public void AutoLocalizationTakesTheSystemLanguage()
         {
             string dataPath = Application.dataPath;
-            SystemLanguage language = Application.systemLanguage;
+            CultureInfo culture = CultureInfo.CurrentUICulture;
             string folder = Path.Combine(Path.GetTempPath(), "solvolia-tests", System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Resources"));
             File.WriteAllText(Path.Combine(folder, "Resources", "Game.xml"), "<game language=\"en\" autoLocalization=\"true\" />");
             try
             {
                 Application.dataPath = folder;
-                Application.systemLanguage = SystemLanguage.German;
+                CultureInfo.CurrentUICulture = new CultureInfo("de");
                 Play.Start();
                 Play.Run("wait 0.1");
                 Assert.Equal("de", Game.Instance.Language);
@@ -46,7 +47,7 @@ namespace MelsaVo.Tests
             finally
             {
                 Application.dataPath = dataPath;
-                Application.systemLanguage = language;
+                CultureInfo.CurrentUICulture = culture;
             }
             // No texts for German here: the English ones stand in.
             Localizator.Initialize();

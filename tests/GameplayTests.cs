@@ -150,7 +150,7 @@ namespace MelsaVo.Tests
                 Assert.True(Play.IsShown("Complete Level"));
                 Play.Run("click Complete Level", "wait 3");
 
-                Assert.Equal(stars, Controller.StarsObjects.Count(s => s.activeSelf));
+                Assert.Equal(stars, Controller.StarsObjects.Count(s => s.activeInHierarchy));
                 Assert.Equal(stars, Play.Profile.GetLevelData(1).StarsCount);
                 Assert.Equal(stars == 0, Play.IsShown("Finish Window/Not Passed"));
                 Assert.Equal(coins, Play.Profile.GetCurrency(CurrencyTypes.Coins).Quantity);

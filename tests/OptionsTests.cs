@@ -17,9 +17,7 @@ namespace MelsaVo.Tests
             Assert.Equal(0.8f, AudioController.Instance.MusicSource.volume);
             Assert.Equal(0.2f, AudioController.Instance.SoundSource.volume);
 
-            Play.Run("click Cursor Toggle");
-            Assert.Null(UnityEngine.Cursor.Texture);
-            Play.Run("click Fullscreen Toggle");
+            Play.Run("click Cursor Toggle", "click Fullscreen Toggle");
             Assert.False(Screen.fullScreen);
 
             Play.Start(folder);

@@ -8,24 +8,17 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-    public class BaseEventData { }
+    public class PointerEventData { }
 
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position { get; set; }
-        public GameObject pointerPress { get; set; }
-    }
-
-    public class EventSystem : Behaviour
+    internal static class EventSystem
     {
         private static GameObject hovered;
 
         /// <summary>The press of a click on a UI object: enter and down go to the first object up the hierarchy that handles each.</summary>
         internal static void Press(GameObject target)
         {
-            PointerEventData data = new PointerEventData { position = target.transform.position, pointerPress = target };
+            PointerEventData data = new PointerEventData();
             if (hovered != target)
             {
                 if (hovered != null && hovered.activeInHierarchy) Handler<IPointerExitHandler>(hovered)?.OnPointerExit(data);
@@ -38,9 +31,8 @@ namespace UnityEngine.EventSystems
         /// <summary>The release of a click: up and click, then the button, toggle or input field takes it.</summary>
         internal static void Release(GameObject target)
         {
-            PointerEventData data = new PointerEventData { position = target.transform.position, pointerPress = target };
+            PointerEventData data = new PointerEventData();
             Handler<IPointerUpHandler>(target)?.OnPointerUp(data);
-            Handler<IPointerClickHandler>(target)?.OnPointerClick(data);
             foreach (UI.Selectable selectable in target.GetComponents<UI.Selectable>())
             {
                 if (!selectable.isActiveAndEnabled || !selectable.interactable) continue;

@@ -16,14 +16,12 @@ namespace UnityEngine.Events
         [NonSerialized] internal List<(Delegate call, object[] arguments)> persistent = new List<(Delegate, object[])>();
         [NonSerialized] internal List<Delegate> runtime = new List<Delegate>();
 
-        public int GetPersistentEventCount() => persistent.Count;
-
         /// <summary>Scene data: a call wired in the scene (kept by Instantiate, its target pointed at the copy).</summary>
         public void AddPersistentListener(Delegate call, params object[] arguments) => persistent.Add((call, arguments));
 
         public void RemoveAllListeners() => runtime.Clear();
 
-        protected void InvokeAll(object[] args)
+        internal void InvokeAll(object[] args)
         {
             foreach (var (call, arguments) in persistent.ToList())
             {
@@ -70,8 +68,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 });
     }
 }

@@ -1,22 +1,13 @@
-// Stand-in for the Spine runtime (Spine.Unity): a skeleton animation whose state records the animation set on each track.
-using System.Collections.Generic;
+// Stand-in for the Spine runtime (Spine.Unity): a skeleton animation whose state takes the animation set on a track (nothing is drawn here).
 using UnityEngine;
 
 namespace Spine
 {
-    public class TrackEntry
-    {
-        public string Animation { get; internal set; }
-        public bool Loop { get; internal set; }
-    }
+    public class TrackEntry { }
 
     public class AnimationState
     {
-        private readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
-
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => tracks[trackIndex] = new TrackEntry { Animation = animationName, Loop = loop };
-
-        public TrackEntry GetCurrent(int trackIndex) => tracks.TryGetValue(trackIndex, out TrackEntry entry) ? entry : null;
+        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) => new TrackEntry();
     }
 }
 

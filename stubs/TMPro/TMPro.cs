@@ -9,7 +9,6 @@ namespace TMPro
     public class TMP_Text : Graphic
     {
         public string text = "";
-        public float fontSize = 36f;
     }
 
     public class TextMeshProUGUI : TMP_Text { }
@@ -19,14 +18,11 @@ namespace TMPro
     public class TMP_InputField : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
 
         private string textValue = "";
 
-        public TMP_Text textComponent;
         public int characterLimit;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
 
         public string text
         {
@@ -37,12 +33,10 @@ namespace TMPro
                 if (characterLimit > 0 && limited.Length > characterLimit) limited = limited.Substring(0, characterLimit);
                 if (textValue == limited) return;
                 textValue = limited;
-                if (textComponent != null) textComponent.text = limited;
                 onValueChanged.Invoke(limited);
             }
         }
 
-        public bool onFocusSelectAll = true;
         private bool allSelected;
 
         public bool isFocused { get; private set; }
@@ -50,10 +44,8 @@ namespace TMPro
         public void ActivateInputField()
         {
             isFocused = true;
-            allSelected = onFocusSelectAll;
+            allSelected = true;
         }
-
-        public void DeactivateInputField() => isFocused = false;
 
         /// <summary>The user's typing: replaces the selection made when the field got the focus, else appends.</summary>
         public void Type(string characters)

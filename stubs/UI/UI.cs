@@ -7,7 +7,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
 
         public RectTransform rectTransform => transform as RectTransform;
     }
@@ -18,18 +17,11 @@ namespace UnityEngine.UI
 
         public Sprite sprite;
         public float fillAmount { get => fillAmountValue; set => fillAmountValue = Mathf.Clamp01(value); }
-        public bool preserveAspect;
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
     }
 
     public class Selectable : Behaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
     }
 
     public class Button : Selectable
@@ -65,32 +57,7 @@ namespace UnityEngine.UI
 
         private float valueField;
 
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
         public SliderEvent onValueChanged = new SliderEvent();
-
-        public float value
-        {
-            get => valueField;
-            set
-            {
-                float clamped = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
-                if (valueField == clamped) return;
-                valueField = clamped;
-                onValueChanged.Invoke(clamped);
-            }
-        }
-    }
-
-    public class Scrollbar : Selectable
-    {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-
-        private float valueField;
-
-        public float size = 0.2f;
-        public ScrollEvent onValueChanged = new ScrollEvent();
 
         public float value
         {
@@ -105,20 +72,19 @@ namespace UnityEngine.UI
         }
     }
 
+    public class Scrollbar : Selectable
+    {
+        public float size = 0.2f;
+        public float value;
+    }
+
     public class ScrollRect : Behaviour
     {
-        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
-
         public RectTransform content;
-        public RectTransform viewport;
         public bool horizontal = true;
         public bool vertical = true;
-        public Scrollbar horizontalScrollbar;
-        public Scrollbar verticalScrollbar;
-        public Vector2 velocity;
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
-        private RectTransform View => viewport != null ? viewport : transform as RectTransform;
+        private RectTransform View => transform as RectTransform;
 
         /// <summary>0 at the left (bottom) end of the content, 1 at the right (top) end, from the content's position in the view.</summary>
         public float horizontalNormalizedPosition
@@ -154,14 +120,6 @@ namespace UnityEngine.UI
             float offset = hidden <= 0f ? 0f : -(Mathf.Clamp01(value) - 0.5f) * hidden;
             Vector3 p = content.localPosition;
             content.localPosition = axis == 0 ? new Vector3(offset, p.y, p.z) : new Vector3(p.x, offset, p.z);
-            Scrollbar bar = axis == 0 ? horizontalScrollbar : verticalScrollbar;
-            if (bar != null) bar.value = Mathf.Clamp01(value);
-            onValueChanged.Invoke(new Vector2(Normalized(0), Normalized(1)));
         }
-
-        public void StopMovement() => velocity = Vector2.zero;
     }
-
-    public class CanvasScaler : Behaviour { }
-    public class GraphicRaycaster : Behaviour { }
 }

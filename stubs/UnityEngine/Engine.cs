@@ -30,9 +30,9 @@ namespace UnityEngine
         private static GameObject clicked;
         private static GameObject released;
 
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount { get; private set; }
         public static bool QuitRequested { get; internal set; }
-        public static float FrameTime { get; set; } = 1f / 30f;
+        internal static float FrameTime { get; } = 1f / 30f;
         internal static bool BuildingAsset { get; private set; }
         internal static Scene ActiveScene { get; private set; } = new Scene("");
 
@@ -235,7 +235,7 @@ namespace UnityEngine
         {
             bool wasAsset = BuildingAsset;
             BuildingAsset = false;
-            GameObject copy = new GameObject(source.name) { activeSelfValue = source.activeSelfValue, tagValue = source.tagValue, layer = source.layer };
+            GameObject copy = new GameObject(source.name) { activeSelfValue = source.activeSelfValue, tagValue = source.tagValue };
             BuildingAsset = wasAsset;
             map[source] = copy;
             if (source.transform is RectTransform) copy.AddComponent(typeof(RectTransform));
@@ -313,8 +313,6 @@ namespace UnityEngine
             if (obj == null) return;
             destroyQueue.Add((obj, Time.time + delay));
         }
-
-        internal static void DestroyNow(Object obj) => DestroyNow(obj, true);
 
         private static void DestroyNow(Object obj, bool messages)
         {
@@ -562,8 +560,6 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour target, string method, float time) => invokes.Add((target, method, Time.time + time));
 
-        internal static void CancelInvokes(MonoBehaviour target) => invokes.RemoveAll(i => i.target == (object)target);
-
         #endregion
 
         #region Scenes
@@ -758,7 +754,7 @@ namespace UnityEngine
         #endregion
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -777,9 +773,7 @@ namespace UnityEngine
         internal bool Done { get; set; }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         public WaitForSeconds(float seconds) { Seconds = seconds; }
 

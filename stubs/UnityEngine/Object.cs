@@ -24,7 +24,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !(o == null);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().Name + ")";
@@ -35,14 +34,9 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null, null, false);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Instantiate(original, parent, null, null, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, null, position, rotation, true);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, position, rotation, true);
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-        public static void Destroy(Object obj, float delay) => Engine.Destroy(obj, delay);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -51,7 +45,6 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static Object FindObjectOfType(Type type) => Engine.FindObjects(type).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).Cast<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type).ToArray();
 
@@ -66,8 +59,6 @@ namespace UnityEngine
         [NonSerialized] internal bool dontDestroyOnLoad;
         [NonSerialized] internal string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -78,13 +69,10 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
-        public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && !isAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public string tag { get => tagValue; set => tagValue = value; }
-        public int layer { get; set; }
+        public string tag { internal get => tagValue; set => tagValue = value; }
 
-        public bool CompareTag(string value) => tagValue == value;
+        internal bool CompareTag(string value) => tagValue == value;
 
         public void SetActive(bool value)
         {
@@ -98,7 +86,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform) && !(components[0] is RectTransform))
             {
@@ -134,8 +122,6 @@ namespace UnityEngine
         public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> found = new List<T>();
@@ -150,7 +136,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToList()) CollectInChildren(child.gameObject, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
+        internal T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
@@ -161,10 +147,6 @@ namespace UnityEngine
         }
 
         #endregion
-
-        public void SendMessage(string methodName) => Engine.SendMessage(this, methodName, null);
-
-        public static GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
     }
 
     public class Component : Object
@@ -174,17 +156,11 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectValue;
         public Transform transform => gameObjectValue.transform;
         public override string name { get => gameObjectValue.name; set => gameObjectValue.name = value; }
-        public string tag { get => gameObjectValue.tag; set => gameObjectValue.tag = value; }
+        public string tag => gameObjectValue.tag;
 
-        public bool CompareTag(string value) => gameObjectValue.CompareTag(value);
+        internal bool CompareTag(string value) => gameObjectValue.CompareTag(value);
         public T GetComponent<T>() => gameObjectValue.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObjectValue.GetComponent(type);
-        public Component GetComponent(string type) => gameObjectValue.GetComponent(type);
-        public T[] GetComponents<T>() => gameObjectValue.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectValue.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectValue.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObjectValue.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => gameObjectValue.SendMessage(methodName);
     }
 
     public class Behaviour : Component
@@ -206,7 +182,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => enabledValue && gameObjectValue != null && gameObjectValue.activeInHierarchy;
+        internal bool isActiveAndEnabled => enabledValue && gameObjectValue != null && gameObjectValue.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -214,11 +190,6 @@ namespace UnityEngine
         #region Coroutines
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var method = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, null), methodName);
-        }
 
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.Routine == routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
@@ -230,11 +201,8 @@ namespace UnityEngine
         #region Invoke
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvokes(this);
 
         #endregion
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -245,42 +213,9 @@ namespace UnityEngine
         internal Quaternion localRotationValue = Quaternion.identity;
         internal Vector3 localScaleValue = Vector3.one;
 
-        public Transform parent { get => parentValue; set => SetParent(value, true); }
-        public Transform root => parentValue == null ? this : parentValue.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        public Transform parent => parentValue;
+        internal Transform root => parentValue == null ? this : parentValue.root;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => parentValue == null ? 0 : parentValue.children.IndexOf(this);
-
-        public void SetAsLastSibling()
-        {
-            if (parentValue == null) return;
-            parentValue.children.Remove(this);
-            parentValue.children.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentValue == null) return;
-            parentValue.children.Remove(this);
-            parentValue.children.Insert(0, this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue == null) return;
-            parentValue.children.Remove(this);
-            parentValue.children.Insert(Math.Max(0, Math.Min(index, parentValue.children.Count)), this);
-        }
-
-        public Transform Find(string name)
-        {
-            foreach (Transform child in children)
-            {
-                if (child.name == name) return child;
-            }
-            return null;
-        }
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
@@ -324,10 +259,9 @@ namespace UnityEngine
             set => localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 lossyScale => parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue);
+        internal Vector3 lossyScale => parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue);
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 inParent = localPositionValue + localRotationValue * Vector3.Scale(localScaleValue, point);
             return parentValue == null ? inParent : parentValue.TransformPoint(inParent);
@@ -340,10 +274,6 @@ namespace UnityEngine
             return new Vector3(Div(unrotated.x, localScaleValue.x), Div(unrotated.y, localScaleValue.y), Div(unrotated.z, localScaleValue.z));
         }
 
-        public void Rotate(Vector3 eulers) => localRotationValue = localRotationValue * Quaternion.Euler(eulers);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 translation) => position += translation;
-
         #endregion
     }
 
@@ -352,10 +282,6 @@ namespace UnityEngine
         internal Vector2 sizeDeltaValue = new Vector2(100, 100);
 
         public Vector2 sizeDelta { get => sizeDeltaValue; set => sizeDeltaValue = value; }
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Rect rect => new Rect(-sizeDeltaValue.x * pivot.x, -sizeDeltaValue.y * pivot.y, sizeDeltaValue.x, sizeDeltaValue.y);
     }
 }

@@ -47,7 +47,7 @@ namespace UnityEngine
             set => persistentPath = value;
         }
 
-        public static SystemLanguage systemLanguage { get; set; } = LanguageOf(System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+        public static SystemLanguage systemLanguage => LanguageOf(System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
 
         private static SystemLanguage LanguageOf(string code)
         {
@@ -68,12 +68,11 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static float timeScale { get; set; } = 1f;
+        internal static float time { get; private set; }
 
         internal static void Advance(float dt)
         {
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
         }
 
@@ -81,7 +80,6 @@ namespace UnityEngine
         {
             deltaTime = 0f;
             time = 0f;
-            timeScale = 1f;
         }
     }
 
@@ -123,30 +121,21 @@ namespace UnityEngine
     public static class Screen
     {
         public static bool fullScreen { get; set; }
-        public static int width { get; private set; } = 1366;
-        public static int height { get; private set; } = 768;
 
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
+        public static void SetResolution(int width, int height, bool fullscreen) => fullScreen = fullscreen;
     }
 
     public enum CursorMode { Auto, ForceSoftware }
 
     public static class Cursor
     {
-        public static Texture2D Texture { get; private set; }
-
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) => Texture = texture;
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+        internal static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         private static string lastException;
 
@@ -167,7 +156,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset(string text) { this.text = text; }
+        internal TextAsset(string text) { this.text = text; }
 
         public string text { get; }
         public override string ToString() => text;
@@ -175,8 +164,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
+        public int width { get; internal set; }
+        public int height { get; internal set; }
     }
 
     public class Texture2D : Texture
@@ -215,10 +204,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { texture = texture, rect = rect, name = texture?.name };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { name = texture?.name };
     }
 
     public static class Resources
@@ -232,7 +218,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        public static Object Load(string path, Type type)
+        internal static Object Load(string path, Type type)
         {
             if (type.IsAssignableFrom(typeof(GameObject)) || typeof(Component).IsAssignableFrom(type))
             {
@@ -259,7 +245,7 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation(null) { isDone = true, progressValue = 1f };
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal float progressValue;
 
@@ -268,35 +254,21 @@ namespace UnityEngine
         internal string SceneName { get; }
         public bool isDone { get; internal set; }
         public float progress => progressValue;
-        public bool allowSceneActivation { get; set; } = true;
+        public bool allowSceneActivation { internal get; set; } = true;
     }
 
     /// <summary>Reads a local file (file:// address) at once; its texture has the image's real size.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         public WWW(string url)
         {
-            this.url = url;
             string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
             while (path.StartsWith("//")) path = path.Substring(1);
-            if (File.Exists(path))
-            {
-                bytes = File.ReadAllBytes(path);
-                texture = Texture2D.FromFile(path);
-            }
-            else
-            {
-                error = "Couldn't open file " + path;
-            }
+            texture = Texture2D.FromFile(path);
         }
 
-        public string url { get; }
-        public bool isDone => true;
-        public string error { get; }
-        public byte[] bytes { get; }
+        internal bool isDone => true;
         public Texture2D texture { get; }
-
-        public void Dispose() { }
     }
 
     public static class JsonUtility
@@ -352,7 +324,6 @@ namespace UnityEngine
         private readonly Dictionary<string, (float length, List<(float time, string method, object argument)> events)> states = new Dictionary<string, (float, List<(float, string, object)>)>();
         private readonly List<(string state, float time, GameObject target, bool active)> activations = new List<(string, float, GameObject, bool)>();
         private readonly List<(string parameter, bool value, string state)> transitions = new List<(string, bool, string)>();
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         private string defaultState;
         private string state;
         private float stateTime;
@@ -373,8 +344,6 @@ namespace UnityEngine
         /// <summary>Scene data: the state entered when a bool parameter takes a value.</summary>
         public void AddTransition(string parameter, bool value, string state) => transitions.Add((parameter, value, state));
 
-        public string CurrentState => state;
-
         public void Play(string stateName) => Play(stateName, -1, 0f);
 
         public void Play(string stateName, int layer, float normalizedTime)
@@ -387,19 +356,16 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
             foreach (var transition in transitions)
             {
                 if (transition.parameter == name && transition.value == value && state != transition.state) Play(transition.state);
             }
         }
 
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             float length = state != null && states.TryGetValue(state, out var data) ? data.length : 0f;
-            return new AnimatorStateInfo(state, length <= 0f ? 1f : stateTime / length);
+            return new AnimatorStateInfo(length <= 0f ? 1f : stateTime / length);
         }
 
         internal void Advance(float dt)
@@ -428,16 +394,12 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        private readonly string name;
-
-        internal AnimatorStateInfo(string name, float normalizedTime)
+        internal AnimatorStateInfo(float normalizedTime)
         {
-            this.name = name;
             this.normalizedTime = normalizedTime;
         }
 
         public float normalizedTime { get; }
-        public bool IsName(string value) => name == value;
     }
 
     public class Collider2D : Behaviour
@@ -473,7 +435,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }
@@ -481,27 +442,17 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
         public Vector2 size = Vector2.one;
     }
 
     public class Camera : Behaviour
     {
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
-
-        public float orthographicSize = 5f;
-
-        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
-        public RenderMode renderMode;
-        public int sortingOrder;
         public string sortingLayerName = "Default";
     }
 
@@ -523,7 +474,6 @@ namespace UnityEngine
     /// <summary>Stand-in for a sound asset: a blank clip with a name.</summary>
     public class AudioClip : Object
     {
-        public float length { get; set; }
     }
 
     /// <summary>Stand-in for Unity's AudioSource: it keeps the state of what it plays (there is no sound device here).</summary>
