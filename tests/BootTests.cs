@@ -34,8 +34,9 @@ namespace MelsaVo.Tests
             string dataPath = Application.dataPath;
             CultureInfo culture = CultureInfo.CurrentUICulture;
             string folder = Path.Combine(Path.GetTempPath(), "solvolia-tests", System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "Resources"));
+            Directory.CreateDirectory(Path.Combine(folder, "Resources", "Localization", "en"));
             File.WriteAllText(Path.Combine(folder, "Resources", "Game.xml"), "<game language=\"en\" autoLocalization=\"true\" />");
+            File.Copy(Path.Combine(dataPath, "Resources", "Localization", "en", "Texts.xml"), Path.Combine(folder, "Resources", "Localization", "en", "Texts.xml"));
             try
             {
                 Application.dataPath = folder;
@@ -43,15 +44,15 @@ namespace MelsaVo.Tests
                 Play.Start();
                 Play.Run("wait 0.1");
                 Assert.Equal("de", Game.Instance.Language);
+                Assert.True(Play.IsShown("Splash 1"));
+                // No texts for German here: the English ones stand in.
+                Assert.Contains("Name Field: input \"Player\"", Play.Run("wait 10", "show"));
             }
             finally
             {
                 Application.dataPath = dataPath;
                 CultureInfo.CurrentUICulture = culture;
             }
-            // No texts for German here: the English ones stand in.
-            Localizator.Initialize();
-            Assert.Equal("Player", Localizator.GetText("profile_default_name"));
         }
     }
 }
