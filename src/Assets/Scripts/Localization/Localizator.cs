@@ -11,7 +11,7 @@ namespace MelsaVo
 
         private static Dictionary<string, string> texts = new Dictionary<string, string>();
 
-        public static Dictionary<string, string> Texts { get => texts; private set => texts = value; }
+        private static Dictionary<string, string> Texts { get => texts; set => texts = value; }
 
         public static void Initialize()
         {
