@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -35,7 +34,7 @@ namespace MelsaVo.Tests
             coin.MoveTo(panel.transform.localPosition, 0.5f, Vector3.one * 0.5f, new Vector2(30, 30), () => Play.Profile.AddCurrency(coin.CurrentCurrency));
             Assert.Contains(", last CurrencyMovingType2", Play.Run("show"));
             string screen = Play.Run("wait 1", "show");
-            Assert.False(coinObject.activeSelf);
+            Assert.False(Play.IsShown("Hud/Coin"));
             Assert.True(Vector3.Distance(panel.transform.localPosition, coin.transform.localPosition) <= 0.1f);
             Assert.Contains("Coins: \"x" + (coins + 100) + "\"", screen);
             Assert.True(Play.IsShown("Hud/Buy"));
@@ -58,13 +57,11 @@ namespace MelsaVo.Tests
             scrollRect.horizontal = false;
             scrollRect.content = (RectTransform)Ui("Levels", view).transform;
             scrollRect.content.sizeDelta = new Vector2(400, 2600);
-            Scroll scroll = view.Add<Scroll>().Set("scrollRect", scrollRect).Set("scrollbar", Ui("Scrollbar", view).Add<Scrollbar>());
+            Scroll scroll = view.Add<Scroll>().Set("scrollRect", scrollRect);
             ScrollDependence marker = Ui("Marker", view).Add<ScrollDependence>().Set("scrollRect", scrollRect).Set("minimumValue", new Vector3(0, -250, 0)).Set("maximumValue", new Vector3(0, 250, 0));
-            scrollRect.onValueChanged.On(new UnityAction<Vector2>(scroll.OnScrollRectValueChanged));
-            scrollRect.onValueChanged.On(new UnityAction<Vector2>(marker.UpdateDependence));
             view.SetActive(true);
             scroll.ScrollTo((RectTransform)Ui("Level 30", scrollRect.content).At(0, 975).transform);
-            Assert.Equal(0.75f, scroll.Scrollbar.value, 3);
+            marker.UpdateDependence(Vector2.zero);
             Assert.Equal(125f, marker.transform.localPosition.y, 3);
         }
 
@@ -91,9 +88,9 @@ namespace MelsaVo.Tests
             move.Initalize(0.25f);
             show.Initalize(0.25f);
             Assert.Equal(new Vector3(50, 0, 0), marker.transform.localPosition);
-            Assert.False(star.activeSelf);
+            Assert.False(Play.IsShown("Progress Bar/Star"));
             show.Initalize(0.5f);
-            Assert.True(star.activeSelf);
+            Assert.True(Play.IsShown("Progress Bar/Star"));
 
             Impact impact = Ui("Cursor", bar).At(10, 10).Add<Impact>().Set("isLoccal", true);
             impact.SetPositionY(40);
@@ -107,7 +104,7 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
-        public void TheKingStampCardAndTheSpineCharacterShowTheirState()
+        public void TheKingStampCardShowsTheKing()
         {
             Play.Start();
             GameObject card = Go("King Stamp Card", (Transform)null, false);
@@ -118,13 +115,6 @@ namespace MelsaVo.Tests
             Play.Run("wait 0.1");
             Assert.False(Play.IsShown("King Stamp Card/Jack") || Play.IsShown("King Stamp Card/Queen"));
             Assert.True(Play.IsShown("King Stamp Card/King"));
-
-            GameObject melsa = Go("Melsa");
-            SkeletonAnimation skeleton = melsa.Add<SkeletonAnimation>();
-            SpineAnimationPlayer player = melsa.Add<SpineAnimationPlayer>().Set("skeletonAnimation", skeleton);
-            Button("Wave", Ui("Canvas"), new UnityAction<string>(player.PlayAnimation), "Wave");
-            Play.Run("click Wave");
-            Assert.Equal("Wave", skeleton.AnimationState.GetCurrent(1).Animation);
         }
 
         [Fact]

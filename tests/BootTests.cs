@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -31,26 +32,27 @@ namespace MelsaVo.Tests
         public void AutoLocalizationTakesTheSystemLanguage()
         {
             string dataPath = Application.dataPath;
-            SystemLanguage language = Application.systemLanguage;
+            CultureInfo culture = CultureInfo.CurrentUICulture;
             string folder = Path.Combine(Path.GetTempPath(), "solvolia-tests", System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "Resources"));
+            Directory.CreateDirectory(Path.Combine(folder, "Resources", "Localization", "en"));
             File.WriteAllText(Path.Combine(folder, "Resources", "Game.xml"), "<game language=\"en\" autoLocalization=\"true\" />");
+            File.Copy(Path.Combine(dataPath, "Resources", "Localization", "en", "Texts.xml"), Path.Combine(folder, "Resources", "Localization", "en", "Texts.xml"));
             try
             {
                 Application.dataPath = folder;
-                Application.systemLanguage = SystemLanguage.German;
+                CultureInfo.CurrentUICulture = new CultureInfo("de");
                 Play.Start();
                 Play.Run("wait 0.1");
                 Assert.Equal("de", Game.Instance.Language);
+                Assert.True(Play.IsShown("Splash 1"));
+                // No texts for German here: the English ones stand in.
+                Assert.Contains("Name Field: input \"Player\"", Play.Run("wait 10", "show"));
             }
             finally
             {
                 Application.dataPath = dataPath;
-                Application.systemLanguage = language;
+                CultureInfo.CurrentUICulture = culture;
             }
-            // No texts for German here: the English ones stand in.
-            Localizator.Initialize();
-            Assert.Equal("Player", Localizator.GetText("profile_default_name"));
         }
     }
 }

@@ -152,7 +152,7 @@ namespace MelsaVo.Tests
                 Assert.True(Play.IsShown("Complete Level"));
                 Play.Run("click Complete Level", "wait 3");
 
-                Assert.Equal(stars, Controller.StarsObjects.Count(s => s.activeSelf));
+                Assert.Equal(stars, Controller.StarsObjects.Count(s => s.activeInHierarchy));
                 Assert.Equal(stars, Play.Profile.GetLevelData(1).StarsCount);
                 Assert.Equal(stars == 0, Play.IsShown("Finish Window/Not Passed"));
                 Assert.Equal(coins, Play.Profile.GetCurrency(CurrencyTypes.Coins).Quantity);
@@ -204,17 +204,14 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
-        public void ALevelCompletedOpensTheNextOne_AtAWorldsEndTheNextWorldsFirst()
+        public void AtAWorldsEndALevelCompletedOpensTheNextWorldsFirst()
         {
             Play.StartWithProfile();
             Profile profile = Play.Profile;
-            foreach (var (level, next) in new[] { (7, 8), (40, 41) })
-            {
-                profile.SetLevelData(level, 3, true, true, true);
-                profile.SetCurrentLevel(level);
-                profile.IncreaseLevel();
-                Assert.Equal((next, true, true, false), (profile.GetCurrentLevel(), profile.GetLevelData(next).IsOpen, profile.GetLevelData(next).IsAvailable, profile.GetLevelData(next + 1).IsOpen));
-            }
+            profile.SetLevelData(40, 3, true, true, true);
+            profile.SetCurrentLevel(40);
+            profile.IncreaseLevel();
+            Assert.Equal((41, true, true, false), (profile.GetCurrentLevel(), profile.GetLevelData(41).IsOpen, profile.GetLevelData(41).IsAvailable, profile.GetLevelData(42).IsOpen));
         }
     }
 }

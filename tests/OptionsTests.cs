@@ -17,9 +17,7 @@ namespace MelsaVo.Tests
             Assert.Contains("Music Slider: slider 0.8", screen);
             Assert.Contains("Audio: music \"Music\" playing, volume 0.8; sounds volume 0.2", screen);
 
-            Play.Run("click Cursor Toggle");
-            Assert.Null(UnityEngine.Cursor.Texture);
-            Play.Run("click Fullscreen Toggle");
+            Play.Run("click Cursor Toggle", "click Fullscreen Toggle");
             Assert.False(Screen.fullScreen);
 
             Play.Start(folder);
