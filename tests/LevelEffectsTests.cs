@@ -117,7 +117,7 @@ namespace MelsaVo.Tests
         [Fact]
         public void ATempEffectComesOnAnOpenCardAndActsWhenTheCardIsCollected()
         {
-            foreach (var (level, effect) in new[] { (7, CardTempEffects.Disclose), (8, CardTempEffects.AddingCard) })
+            foreach (var (level, effect) in new[] { (2, CardTempEffects.Coins), (7, CardTempEffects.Disclose), (8, CardTempEffects.AddingCard) })
             {
                 Deal(level);
                 Play.Run("wait 30");
@@ -125,11 +125,16 @@ namespace MelsaVo.Tests
                 Assert.Equal(effect, card.TempEffect.Effect);
                 int faces = Controller.CardsOnThePlayingField.Count(c => !c.IsActive && ShowsItsFace(c));
                 DrawFor(card);
-                int deck = Controller.CardsInDeck.Count;
+                int deck = Controller.CardsInDeck.Count, coins = Controller.Currencies[0].Quantity;
                 Click(card);
+                Play.Run("wait 1");
 
                 Assert.Equal(card.Value, Pile);
-                if (effect == CardTempEffects.Disclose)
+                if (effect == CardTempEffects.Coins)
+                {
+                    Assert.Equal(coins + 5 + 50, Controller.Currencies[0].Quantity);
+                }
+                else if (effect == CardTempEffects.Disclose)
                 {
                     Assert.Equal(faces + 2, Controller.CardsOnThePlayingField.Count(c => !c.IsActive && ShowsItsFace(c)));
                 }
