@@ -54,7 +54,8 @@ namespace MelsaVo.Player
             switch (parts[0])
             {
                 case "wait":
-                    Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                    if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "no number of seconds '" + argument + "'\n";
+                    Engine.Run(seconds);
                     return "";
                 case "click":
                     GameObject target = Find(argument);
@@ -71,11 +72,13 @@ namespace MelsaVo.Player
                     Slider slider = space > 0 ? Find(argument.Substring(0, space))?.GetComponent<Slider>() : null;
                     if (slider == null) return "no active slider '" + (space > 0 ? argument.Substring(0, space) : argument) + "'\n";
                     // A drag: the value moves (within the slider's range) and onValueChanged fires.
-                    if (slider.interactable) slider.value = float.Parse(argument.Substring(space + 1), CultureInfo.InvariantCulture);
+                    if (!float.TryParse(argument.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) return "no number '" + argument.Substring(space + 1) + "'\n";
+                    if (slider.interactable) slider.value = value;
                     Engine.Step();
                     return "";
                 case "key":
-                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), argument, true));
+                    if (!Enum.TryParse(argument, true, out KeyCode key) || !Enum.IsDefined(typeof(KeyCode), key)) return "no key '" + argument + "'\n";
+                    Input.PressKey(key);
                     if (argument.Equals("Backspace", StringComparison.OrdinalIgnoreCase)) FocusedField()?.Backspace();
                     Engine.Step();
                     return "";
@@ -86,7 +89,8 @@ namespace MelsaVo.Player
                     Engine.Step();
                     return "";
                 case "focus":
-                    Engine.SetFocus(bool.Parse(argument));
+                    if (!bool.TryParse(argument, out bool focus)) return "no focus value '" + argument + "' (true or false)\n";
+                    Engine.SetFocus(focus);
                     Engine.Step();
                     return "";
                 case "call":

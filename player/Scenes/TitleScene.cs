@@ -17,7 +17,7 @@ namespace MelsaVo.Player
             foreach (string language in new[] { "en", "ru", "de", "fr" })
             {
                 LogoObject entry = Data<LogoObject>().Set("key", language);
-                entry.Image = new Sprite { name = "Logo " + language };
+                entry.Image = Sprite.Create(new Texture2D(0, 0) { name = "Logo " + language }, new Rect(), Vector2.zero);
                 logo.Logos.Add(entry);
             }
 

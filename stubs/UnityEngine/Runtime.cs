@@ -204,6 +204,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        /// <summary>As in Unity, a sprite is made by Create (or loaded), not constructed.</summary>
+        private Sprite() { }
+
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { name = texture?.name };
     }
 
