@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace MelsaVo.Tests
@@ -143,6 +144,58 @@ namespace MelsaVo.Tests
                     Assert.Equal(deck + 2, Controller.CardsInDeck.Count);
                 }
             }
+        }
+
+        [Fact]
+        public void ACardMovesWhereItsLastMoveSendsIt_ARemovedTempEffectTakesItsTimerAlong()
+        {
+            Deal(2);
+            GameplayCard card = Controller.GetAllActiveCardsOnThePlayingField().First(c => c.TempEffect == null);
+            Vector3 first = card.transform.localPosition + Vector3.up * 100f, last = card.transform.localPosition + Vector3.left * 100f;
+            card.MoveForTimeTest(first, 0.5f);
+            card.MoveForTimeTest(last, 0.5f);
+            Play.Run("wait 1");
+            Assert.False(card.IsMove);
+            Assert.True(Vector3.Distance(last, card.transform.localPosition) < 1f);
+
+            card.CreateTempEffect(CardTempEffects.Coins);
+            Play.Run("wait 20");
+            card.RemoveTempEffect();
+            card.CreateTempEffect(CardTempEffects.Coins);
+            Play.Run("wait 20");
+            Assert.NotNull(card.TempEffect);
+        }
+
+        [Fact]
+        public void ACardKeepsItsEffectBesideAnExtraEffect_ACardWithNoEffectIsOpenWhenNothingLiesOnIt()
+        {
+            Deal(5);
+            GameplayCard card = Controller.CreateCard(Vector3.zero, Quaternion.identity, CardSuits.Hearts, CardValues.Five, true, false, true, 1, effect: CardEffects.Coins, extraEffect: CardEffects.Block);
+            Assert.Equal((CardEffects.Coins, CardEffects.Block), (card.Effect.Effect, card.ExtraEffect.Effect));
+
+            GameplayCard plain = Controller.CardsOnThePlayingField.First(c => c.Effect == null && c.TopLyingCards.Count == 0);
+            plain.SetActive(false);
+            Assert.True(plain.IsActive);
+        }
+
+        [Fact]
+        public void AnAddingCardWithNoOpenCardFreeOfEffectsAddsNone_AShuffleOfJokersAloneEnds()
+        {
+            Deal(5);
+            foreach (GameplayCard card in Controller.CardsOnThePlayingField.Where(c => c.Effect == null)) card.SetActive(false, true);
+            int field = Controller.CardsOnThePlayingField.Count;
+            GameplayCardEffect adding = Controller.Effects[CardEffects.AddingCard][0];
+            adding.CurrentEffectParameter = 0;
+            adding.Apply();
+            Assert.Equal(field, Controller.CardsOnThePlayingField.Count);
+
+            Deal(1);
+            Draw(CardValues.Jack);
+            Click(LevelOneRun);
+            while (Controller.CardsInDeck.Count > 0) Draw(CardValues.Five);
+            Assert.True(Controller.CardsOnThePlayingField.All(c => c.IsWildCard));
+            Play.Run("call GameplayController.ShuffleAllCards", "wait 1");
+            Assert.False(Controller.UIBlockerObject.activeInHierarchy);
         }
     }
 }

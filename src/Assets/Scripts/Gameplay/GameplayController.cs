@@ -640,8 +640,10 @@ namespace MelsaVo
             if (File.Exists(Application.dataPath + "/Resources/Levels/" + CurrentLevel + ".xml"))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(GameplayLevel));
-                FileStream stream = new FileStream(Application.dataPath + "/Resources/Levels/" + CurrentLevel + ".xml", FileMode.Open, FileAccess.Read);
-                Level = (GameplayLevel)serializer.Deserialize(stream);
+                using (FileStream stream = new FileStream(Application.dataPath + "/Resources/Levels/" + CurrentLevel + ".xml", FileMode.Open, FileAccess.Read))
+                {
+                    Level = (GameplayLevel)serializer.Deserialize(stream);
+                }
             }
             else
             {
@@ -1068,7 +1070,7 @@ namespace MelsaVo
             for (int i = 0; i < ProfilesController.Instance.CurrentProfile.ProfileData.CollectedWildCards.Count; i++)
             {
                 GameplayCard tempWildCard = CreateCard(ProfilesController.Instance.CurrentProfile.ProfileData.CollectedWildCards[i], true, false, true, CollectedWildCardPosition + new Vector3(48 * CardsInWildDeck.Count, 0, -0.2f * CardsInWildDeck.Count), Quaternion.Euler(new Vector3(0, 0, 0)), true);
-                tempWildCard.Layer = CardsInWildDeck.Count - 1;
+                tempWildCard.Layer = CardsInWildDeck.Count;
                 CardsInWildDeck.Add(tempWildCard);
             }
         }
@@ -2117,7 +2119,7 @@ namespace MelsaVo
                     tempAllCardValues.Insert(tempBuffer, tempValue);
                 }
             }
-            else
+            else if (tempAllCardSuits.Count > 0)
             {
                 CardSuits tempSuit = tempAllCardSuits[0];
                 CardValues tempValue = tempAllCardValues[0];

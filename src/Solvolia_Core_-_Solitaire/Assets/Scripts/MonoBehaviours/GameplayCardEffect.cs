@@ -264,7 +264,7 @@ namespace MelsaVo
             CurrencyMovingObject tempCurrencyMovingObject = GameplayController.Instance.GetAvailableMovingObject();
             tempCurrencyMovingObject.CurrentCurrency.Type = CurrencyTypes.Coins;
             tempCurrencyMovingObject.CurrentCurrency.Quantity = 20;
-            tempCurrencyMovingObject.transform.localPosition = transform.position;
+            tempCurrencyMovingObject.transform.localPosition = GameplayController.Instance.CardsParentObject.transform.InverseTransformPoint(transform.position);
             tempCurrencyMovingObject.BufferFinishPosition = GameplayController.Instance.CardsParentObject.transform.InverseTransformPoint(GameplayController.Instance.CurrencyPanels[0].transform.position);
 
             tempCurrencyMovingObject.Initialize(Game.Instance.GetCurrencySprite(tempCurrencyMovingObject.CurrentCurrency.Type), "Gameplay", 2, Vector3.one, Vector2.one * 70f);
@@ -325,6 +325,11 @@ namespace MelsaVo
                     {
                         tempActiveCards.Add(GameplayController.Instance.CardsOnThePlayingField[i]);
                     }
+                }
+
+                if(tempActiveCards.Count == 0)
+                {
+                    return;
                 }
 
                 tempActiveCard = tempActiveCards[UnityEngine.Random.Range(0, tempActiveCards.Count)];

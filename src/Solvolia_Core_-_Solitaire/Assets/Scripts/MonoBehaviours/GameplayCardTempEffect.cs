@@ -116,7 +116,7 @@ namespace MelsaVo
             CurrencyMovingObject tempCurrencyMovingObject = GameplayController.Instance.GetAvailableMovingObject();
             tempCurrencyMovingObject.CurrentCurrency.Type = CurrencyTypes.Coins;
             tempCurrencyMovingObject.CurrentCurrency.Quantity = 50;
-            tempCurrencyMovingObject.transform.localPosition = transform.position;
+            tempCurrencyMovingObject.transform.localPosition = GameplayController.Instance.CardsParentObject.transform.InverseTransformPoint(transform.position);
             tempCurrencyMovingObject.BufferFinishPosition = GameplayController.Instance.CardsParentObject.transform.InverseTransformPoint(GameplayController.Instance.CurrencyPanels[0].transform.position);
 
             tempCurrencyMovingObject.Initialize(Game.Instance.GetCurrencySprite(tempCurrencyMovingObject.CurrentCurrency.Type), "Gameplay", 2, Vector3.one, Vector2.one * 70f);

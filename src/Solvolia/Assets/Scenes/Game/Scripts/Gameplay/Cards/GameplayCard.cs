@@ -87,7 +87,7 @@ namespace MelsaVo
             set 
             {
                 layer = value;
-                transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z - 0.2f * layer);
+                transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -0.2f * layer);
                 LayerBackText.text = layer.ToString();
                 LayerFrontText.text = layer.ToString();
             }
@@ -104,6 +104,10 @@ namespace MelsaVo
             get { return isMove; }
             set { isMove = value; }
         }
+        /// <summary>
+        /// Текущее перемещение карты.
+        /// </summary>
+        private Coroutine moveCoroutine;
 
         [SpaceAttribute]
         [SerializeField]
@@ -177,6 +181,10 @@ namespace MelsaVo
             get { return tempEffect; }
             set { tempEffect = value; }
         }
+        /// <summary>
+        /// Таймер удаления временного эффекта.
+        /// </summary>
+        private Coroutine destroyTempEffectCoroutine;
 
         [SpaceAttribute]
         [SerializeField]
@@ -446,7 +454,10 @@ namespace MelsaVo
             }
             
             CreateEffect(effect, effectParameter);
+            GameplayCardEffect mainEffect = Effect;
             CreateEffect(extraEffect, extraEffectParameter);
+            ExtraEffect = extraEffect != CardEffects.Blank ? Effect : null;
+            Effect = mainEffect;
             CreateTempEffect(tempEffect);
 
             if (Effect != null)
@@ -490,7 +501,10 @@ namespace MelsaVo
             }
 
             CreateEffect(effect, effectParameter);
+            GameplayCardEffect mainEffect = Effect;
             CreateEffect(extraEffect, extraEffectParameter);
+            ExtraEffect = extraEffect != CardEffects.Blank ? Effect : null;
+            Effect = mainEffect;
             CreateTempEffect(tempEffect);
 
             if (Effect != null)
@@ -581,7 +595,7 @@ namespace MelsaVo
         {
             try
             {
-                if (Mathf.Abs(MainElementsObject.transform.localRotation.y) != 180f)
+                if (Mathf.Abs(MainElementsObject.transform.localEulerAngles.y) != 180f)
                 {
                     PlayAnimation("Disable");
                 }
@@ -628,11 +642,11 @@ namespace MelsaVo
                         return;
                     }
 
-                    IsActive = TopLyingCards.Count == 0 && !(Effect.Effect == CardEffects.Block);
+                    IsActive = TopLyingCards.Count == 0 && !(Effect != null && Effect.Effect == CardEffects.Block);
                     return;
                 }
 
-                IsActive = TopLyingCards.Count == 0 && !(Effect.Effect == CardEffects.Block);
+                IsActive = TopLyingCards.Count == 0 && !(Effect != null && Effect.Effect == CardEffects.Block);
                 return;
             }
 
@@ -702,7 +716,7 @@ namespace MelsaVo
                 gameplayCardTempEffect.Initialize(effect, this);
                 TempEffect = gameplayCardTempEffect;
                 GameplayController.Instance.InvokeGameplayEvent("Temp Effect " + (int)TempEffect.Effect + " Created");
-                StartCoroutine(DestroyTempEffect());
+                destroyTempEffectCoroutine = StartCoroutine(DestroyTempEffect());
             }
         }
         /// <summary>
@@ -732,7 +746,10 @@ namespace MelsaVo
         {
             if (TempEffect != null)
             {
-                StopCoroutine("DestroyTempEffect");
+                if (destroyTempEffectCoroutine != null)
+                {
+                    StopCoroutine(destroyTempEffectCoroutine);
+                }
                 GameplayController.Instance.InvokeGameplayEvent("Temp Effect " + (int)TempEffect.Effect + " Apply");
                 TempEffect.Apply();
                 Destroy(TempEffect.gameObject);
@@ -794,12 +811,12 @@ namespace MelsaVo
         {
             if (LastAnimationName == "Enable")
             {
-                return Quaternion.Euler(transform.localRotation.x, 0, transform.localRotation.z);
+                return Quaternion.Euler(MainElementsObject.transform.localEulerAngles.x, 0, MainElementsObject.transform.localEulerAngles.z);
             }
 
             if (LastAnimationName == "Disable")
             {
-                return Quaternion.Euler(transform.localRotation.x, 180, transform.localRotation.z);
+                return Quaternion.Euler(MainElementsObject.transform.localEulerAngles.x, 180, MainElementsObject.transform.localEulerAngles.z);
             }
 
             return MainElementsObject.transform.localRotation;
@@ -814,13 +831,15 @@ namespace MelsaVo
         /// <param name="finishMoveAction">Действие после перемещения карты.</param>
         public void MoveForTimeTest(Vector3 position, float time, bool force = false, UnityAction finishMoveAction = null)
         {
-            StopCoroutine("MoveTo");
-            StopCoroutine("MoveToForTime");
+            if (moveCoroutine != null)
+            {
+                StopCoroutine(moveCoroutine);
+            }
             FinishPosition = position;
 
             if (gameObject.activeInHierarchy)
             {
-                StartCoroutine(MoveToForTime(position, time, force, finishMoveAction));
+                moveCoroutine = StartCoroutine(MoveToForTime(position, time, force, finishMoveAction));
             }
             else
             {
@@ -842,14 +861,16 @@ namespace MelsaVo
         /// <param name="finishMoveAction">Действие после перемещения карты.</param>
         public void MoveForTime(Vector3 position, float time, bool force = false, UnityAction finishMoveAction = null)
         {
-            StopCoroutine("MoveTo");
-            StopCoroutine("MoveToForTime");
+            if (moveCoroutine != null)
+            {
+                StopCoroutine(moveCoroutine);
+            }
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, position.z);
             FinishPosition = position;
             
             if (gameObject.activeInHierarchy)
             {
-                StartCoroutine(MoveToForTime(position, time, force, finishMoveAction));
+                moveCoroutine = StartCoroutine(MoveToForTime(position, time, force, finishMoveAction));
             }
             else
             {
@@ -870,13 +891,15 @@ namespace MelsaVo
         /// <param name="finishMoveAction">Действие после перемещения карты.</param>
         public void MoveForTime(Vector3[] position, float time, bool force = false, UnityAction finishMoveAction = null)
         {
-            StopCoroutine("MoveTo");
-            StopCoroutine("MoveToForTime");
+            if (moveCoroutine != null)
+            {
+                StopCoroutine(moveCoroutine);
+            }
             FinishPosition = position[position.Length - 1];
 
             if (gameObject.activeInHierarchy)
             {
-                StartCoroutine(MoveToForTime(position, time, force, finishMoveAction));
+                moveCoroutine = StartCoroutine(MoveToForTime(position, time, force, finishMoveAction));
             }
             else
             {
@@ -898,14 +921,16 @@ namespace MelsaVo
         /// <param name="finishMoveAction">Действие после перемещения карты.</param>
         public void MoveForTimeWithDelay(Vector3 position, float time, float delay, bool force = false, UnityAction finishMoveAction = null)
         {
-            StopCoroutine("MoveTo");
-            StopCoroutine("MoveToForTime");
+            if (moveCoroutine != null)
+            {
+                StopCoroutine(moveCoroutine);
+            }
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, position.z);
             FinishPosition = position;
 
             if (gameObject.activeInHierarchy)
             {
-                StartCoroutine(MoveToForTimeWithDelay(position, time, delay, force, finishMoveAction));
+                moveCoroutine = StartCoroutine(MoveToForTimeWithDelay(position, time, delay, force, finishMoveAction));
             }
             else
             {
