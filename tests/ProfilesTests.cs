@@ -37,6 +37,19 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
+        public void DeletingAProfileByNameLoadsTheOneThatBecomesCurrent()
+        {
+            string folder = Play.StartWithProfile();
+            Play.Profile.AddCurrency(CurrencyTypes.Coins, 500);
+            Play.Run("click Menu/Profiles", "click Add Profile", "click Name Field", "type Boris", "click Create", "wait 0.5");
+
+            Play.Start(folder);
+            Play.Run("wait 10", "call ProfilesController.DeleteProfile Boris");
+            Assert.Equal("Player", Play.Profile.ProfileData.Name);
+            Assert.Equal(500, Play.Profile.GetCurrency(CurrencyTypes.Coins)?.Quantity);
+        }
+
+        [Fact]
         public void NamesThatAreEmptyHaveSpecialCharactersOrAreUsedCannotBeCreated()
         {
             Play.StartWithProfile();

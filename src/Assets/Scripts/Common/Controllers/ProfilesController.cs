@@ -280,6 +280,8 @@ namespace MelsaVo
                 {
                     ProfilesData.CurrentProfileName = Profiles[0].ProfileData.Name;
                     CurrentProfile = Profiles[0];
+                    LoadProfileData(CurrentProfile);
+                    LoadLevelData(CurrentProfile);
                 }
                 ResetProfilesButtonsState();
                 ResetWindowButtonsState();
