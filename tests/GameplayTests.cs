@@ -204,12 +204,16 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
-        public void AtAWorldsEndALevelCompletedOpensTheNextWorldsFirst()
+        public void AtAWorldsEndALevelCompletedOpensTheNextWorldsFirst_OnceEveryLevelOfTheWorldIsCompleted()
         {
             Play.StartWithProfile();
             Profile profile = Play.Profile;
-            profile.SetLevelData(40, 3, true, true, true);
+            for (int level = 1; level <= 40; level++) profile.SetLevelData(level, level == 20 ? 0 : 3, true, true, level != 20);
             profile.SetCurrentLevel(40);
+            profile.IncreaseLevel();
+            Assert.Equal((40, true, false), (profile.GetCurrentLevel(), profile.GetLevelData(41).IsOpen, profile.GetLevelData(41).IsAvailable));
+
+            profile.SetLevelData(20, 3, true, true, true);
             profile.IncreaseLevel();
             Assert.Equal((41, true, true, false), (profile.GetCurrentLevel(), profile.GetLevelData(41).IsOpen, profile.GetLevelData(41).IsAvailable, profile.GetLevelData(42).IsOpen));
         }

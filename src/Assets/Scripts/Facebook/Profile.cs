@@ -492,7 +492,7 @@ namespace MelsaVo
 
                     for (int i = Game.Instance.LevelInWorldCount * (currentWorld - 1); i < Game.Instance.LevelInWorldCount * currentWorld; i++)
                     {
-                        if (LevelsData[i].StarsCount >= 0)
+                        if (LevelsData[i].StarsCount > 0)
                         {
                             levelCount++;
                         }
