@@ -28,5 +28,22 @@ namespace MelsaVo.Tests
             Play.Run("click Back", "wait 3");
             Assert.Equal(Scenes.Title, ScenesController.GetActiveSceneName());
         }
+
+        [Fact]
+        public void OnceEveryItemIsBoughtATrophyLeftInTheQueuePopsUpAtTheNextStart()
+        {
+            string folder = Play.StartWithProfile();
+            Play.Profile.AddCurrency(CurrencyTypes.Coins, 5000);
+            for (int level = 1; level <= 8; level++) Play.Profile.SetLevelData(level, 0, true, true, false);
+            for (int id = 1; id <= 4; id++) Play.Profile.SetSkillEmergedStateWitId(id, true);
+            Play.Run("click Play", "wait 3", "click Map Menu/Store", "click Card Counter Item/Buy", "click Yes Buy");
+            for (int id = 1; id <= 4; id++) Play.Run("click Skill " + id + " Item/Buy", "click Yes Buy");
+            Play.Profile.IncreaseTrophyQuanity(TrophiesTypes.TrophiesType1, 1);
+            Assert.False(Play.Profile.GetTrophy(TrophiesTypes.TrophiesType1).Showed);
+
+            Play.Start(folder);
+            Play.Run("wait 10");
+            Assert.True(Play.Profile.GetTrophy(TrophiesTypes.TrophiesType1).Showed);
+        }
     }
 }

@@ -639,7 +639,7 @@ namespace MelsaVo
                 }
             }
 
-            if (count == ProfileData.Items.Count - 1)
+            if (count == ProfileData.Items.Count)
             {
                 for (int i = 0; i < ProfileData.TrophiesData.Count; i++)
                 {
