@@ -583,6 +583,7 @@ namespace MelsaVo
             if (!ProfileData.MiniGamesComplite.Contains(index))
             {
                 ProfileData.MiniGamesComplite.Add(index);
+                ProfilesController.Instance.SaveProfileData(this);
 
                 IncreaseTrophyQuanity(TrophiesTypes.TrophiesType2, 1);
             }
