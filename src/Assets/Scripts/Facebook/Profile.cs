@@ -492,7 +492,7 @@ namespace MelsaVo
 
                     for (int i = Game.Instance.LevelInWorldCount * (currentWorld - 1); i < Game.Instance.LevelInWorldCount * currentWorld; i++)
                     {
-                        if (LevelsData[i].StarsCount >= 0)
+                        if (LevelsData[i].StarsCount > 0)
                         {
                             levelCount++;
                         }
@@ -583,6 +583,7 @@ namespace MelsaVo
             if (!ProfileData.MiniGamesComplite.Contains(index))
             {
                 ProfileData.MiniGamesComplite.Add(index);
+                ProfilesController.Instance.SaveProfileData(this);
 
                 IncreaseTrophyQuanity(TrophiesTypes.TrophiesType2, 1);
             }
@@ -639,7 +640,7 @@ namespace MelsaVo
                 }
             }
 
-            if (count == ProfileData.Items.Count - 1)
+            if (count == ProfileData.Items.Count)
             {
                 for (int i = 0; i < ProfileData.TrophiesData.Count; i++)
                 {
