@@ -29,6 +29,30 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
+        public void AnEmptyLogoFolderLeavesTheSplashScreensOfTheScene()
+        {
+            string dataPath = Application.dataPath;
+            string folder = Path.Combine(Path.GetTempPath(), "solvolia-tests", System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "logo"));
+            Directory.CreateDirectory(Path.Combine(folder, "Data", "Resources", "Localization", "en"));
+            File.Copy(Path.Combine(dataPath, "Resources", "Game.xml"), Path.Combine(folder, "Data", "Resources", "Game.xml"));
+            File.Copy(Path.Combine(dataPath, "Resources", "Localization", "en", "Texts.xml"), Path.Combine(folder, "Data", "Resources", "Localization", "en", "Texts.xml"));
+            try
+            {
+                Application.dataPath = Path.Combine(folder, "Data");
+                Play.Start();
+                Play.Run("wait 0.5");
+                Assert.True(Play.IsShown("Splash 1"));
+                Play.Run("wait 10");
+                Assert.True(Play.IsShown("Create Profile Window"));
+            }
+            finally
+            {
+                Application.dataPath = dataPath;
+            }
+        }
+
+        [Fact]
         public void AutoLocalizationTakesTheSystemLanguage()
         {
             string dataPath = Application.dataPath;

@@ -253,10 +253,10 @@ namespace MelsaVo
                 {
                     // Set a splash screen count
                     SplashScreenCount = count;
-
-                    // Run a coroutine "SetSplash"
-                    StartCoroutine(SetSplash(CurrentSplashScreen));
                 }
+
+                // Run a coroutine "SetSplash"
+                StartCoroutine(SetSplash(CurrentSplashScreen));
             }
             else if (Directory.Exists(Application.dataPath + "/Resources/logo/"))
             {
@@ -301,10 +301,10 @@ namespace MelsaVo
                 {
                     // Set a splash screen count
                     SplashScreenCount = count;
-
-                    // Run a coroutine "SetSplash"
-                    StartCoroutine(SetSplash(CurrentSplashScreen));
                 }
+
+                // Run a coroutine "SetSplash"
+                StartCoroutine(SetSplash(CurrentSplashScreen));
             }
             else
             {
