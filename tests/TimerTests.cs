@@ -27,5 +27,18 @@ namespace MelsaVo.Tests
             Play.Run("wait 0.1");
             Assert.False(Play.IsShown("Offer Timer"));
         }
+
+        [Fact]
+        public void TheEndEventFiresOnce()
+        {
+            Play.Start();
+            Play.Run("wait 0.1");
+            int ends = 0;
+            Timer timer = Ui("Offer Timer").Add<Timer>();
+            timer.AddEvent(() => ends++);
+            timer.Initialize(DateTime.Now, null);
+            Play.Run("wait 1");
+            Assert.Equal(1, ends);
+        }
     }
 }

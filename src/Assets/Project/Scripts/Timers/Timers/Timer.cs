@@ -289,6 +289,9 @@ namespace MelsaVo
                 }
                 else
                 {
+                    // Set state
+                    IsEnable = false;
+
                     // Invoke event
                     EndTimeEvent.Invoke();
                 }
