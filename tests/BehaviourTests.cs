@@ -66,6 +66,21 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
+        public void TwoPagesTurnBackAndForth()
+        {
+            Play.Start();
+            GameObject view = Ui("Pages View");
+            ScrollRect scrollRect = view.Add<ScrollRect>();
+            scrollRect.content = (RectTransform)Ui("Pages", view).transform;
+            ScrollRectMover mover = view.Add<ScrollRectMover>().Set("scrollRect", scrollRect).Set("stepSize", new Vector3(400, 0, 0)).Set("maxStepCount", 1);
+            mover.Set("nextPage", StateButton("Next", view, new UnityAction(mover.ScrollToNextItem)));
+            mover.Set("previousPage", StateButton("Previous", view, new UnityAction(mover.ScrollToPreviousItem)));
+            Play.Run("click Pages View/Next", "click Pages View/Previous", "click Pages View/Next");
+            Assert.Equal(1, mover.CurrentStep);
+            Assert.False(mover.PreviousPage.OnDisabled);
+        }
+
+        [Fact]
         public void BarsRulersAndLayoutsPlaceTheirObjects()
         {
             Play.Start();

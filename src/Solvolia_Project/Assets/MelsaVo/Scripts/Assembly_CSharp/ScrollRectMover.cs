@@ -102,9 +102,11 @@ namespace MelsaVo
 				this.currentStep = value; 
 				if (currentStep >= MaxStepCount) {
 					NextPage.Disabled ();
+					PreviousPage.Enabled ();
 					currentStep = MaxStepCount;
 				} else if (currentStep <= MinStepCount) {
 					PreviousPage.Disabled ();
+					NextPage.Enabled ();
 					currentStep = MinStepCount;
 				} else {
 					NextPage.Enabled ();
