@@ -41,6 +41,9 @@ namespace UnityEngine
         /// <summary>The folder that holds Resources/: beside the program, where the build copies the game's data.</summary>
         public static string dataPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
 
+        /// <summary>The folder that the build copies StreamingAssets/ into as it is, as on Windows.</summary>
+        public static string streamingAssetsPath => dataPath + "/StreamingAssets";
+
         public static string persistentDataPath
         {
             get => persistentPath ?? (persistentPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "MelsaVo", "Solvolia"));

@@ -386,7 +386,7 @@ namespace MelsaVo
         public static void Set(int index, Style style)
         {
             // Create path
-            string path = Application.dataPath + "/Resources/Backgrounds/Background " + (index + 1).ToString() + ".jpg";
+            string path = Application.streamingAssetsPath + "/Backgrounds/Background " + (index + 1).ToString() + ".jpg";
 
             // Create registry key
             RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Control Panel\Desktop", true);
