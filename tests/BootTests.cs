@@ -29,7 +29,7 @@ namespace MelsaVo.Tests
         }
 
         [Fact]
-        public void AnEmptyLogoFolderLeavesTheSplashScreensOfTheScene()
+        public void AnEmptyLogoFolderLeavesTheSplashScreensOfTheSceneAndTheLogoFileOfTheLanguageShows()
         {
             string dataPath = Application.dataPath;
             string folder = Path.Combine(Path.GetTempPath(), "solvolia-tests", System.Guid.NewGuid().ToString("N"));
@@ -37,6 +37,8 @@ namespace MelsaVo.Tests
             Directory.CreateDirectory(Path.Combine(folder, "Data", "Resources", "Localization", "en"));
             File.Copy(Path.Combine(dataPath, "Resources", "Game.xml"), Path.Combine(folder, "Data", "Resources", "Game.xml"));
             File.Copy(Path.Combine(dataPath, "Resources", "Localization", "en", "Texts.xml"), Path.Combine(folder, "Data", "Resources", "Localization", "en", "Texts.xml"));
+            File.WriteAllBytes(Path.Combine(folder, "Data", "Resources", "Localization", "en", "gameLogo.png"),
+                System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="));
             try
             {
                 Application.dataPath = Path.Combine(folder, "Data");
@@ -45,6 +47,7 @@ namespace MelsaVo.Tests
                 Assert.True(Play.IsShown("Splash 1"));
                 Play.Run("wait 10");
                 Assert.True(Play.IsShown("Create Profile Window"));
+                Assert.Equal("gameLogo", Play.Find("Logo").GetComponent<UnityEngine.UI.Image>().sprite.name);
             }
             finally
             {

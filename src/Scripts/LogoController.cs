@@ -27,15 +27,15 @@ namespace MelsaVo
                 }
             }
 
-            LoadLogo();
+            StartCoroutine(LoadLogo());
         }
 
-        private void LoadLogo()
+        private System.Collections.IEnumerator LoadLogo()
         {
             if (CurrentLogo != null)
             {
                 CurrentImage.sprite = CurrentLogo;
-                return;
+                yield break;
             }
 
             if (System.IO.Directory.Exists(Application.dataPath + "/Resources/Localization/" + Game.Instance.Language + "/"))
@@ -44,6 +44,7 @@ namespace MelsaVo
                 if (System.IO.File.Exists(path))
                 {
                     WWW temp = new WWW("file:///" + path);
+                    yield return temp;
                     CurrentLogo = Sprite.Create(temp.texture, new Rect(0f, 0f, temp.texture.width, temp.texture.height), new Vector2(0f, 0f), 100f);
                     CurrentImage.sprite = CurrentLogo;
                 }

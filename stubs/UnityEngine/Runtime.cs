@@ -260,18 +260,22 @@ namespace UnityEngine
         public bool allowSceneActivation { internal get; set; } = true;
     }
 
-    /// <summary>Reads a local file (file:// address) at once; its texture has the image's real size.</summary>
+    /// <summary>Reads a local file (file:// address), done from the next frame on; its texture has the image's real size,
+    /// and until it is done it is Unity's dummy image (8 by 8).</summary>
     public class WWW
     {
+        private readonly Texture2D loaded;
+        private readonly int frame = Engine.FrameCount;
+
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
             while (path.StartsWith("//")) path = path.Substring(1);
-            texture = Texture2D.FromFile(path);
+            loaded = Texture2D.FromFile(path);
         }
 
-        internal bool isDone => true;
-        public Texture2D texture { get; }
+        internal bool isDone => Engine.FrameCount > frame;
+        public Texture2D texture => isDone ? loaded : new Texture2D(8, 8);
     }
 
     public static class JsonUtility
