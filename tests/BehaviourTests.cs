@@ -63,6 +63,12 @@ namespace MelsaVo.Tests
             scroll.ScrollTo((RectTransform)Ui("Level 30", scrollRect.content).At(0, 975).transform);
             marker.UpdateDependence(Vector2.zero);
             Assert.Equal(125f, marker.transform.localPosition.y, 3);
+
+            scrollRect.horizontal = true;
+            scrollRect.vertical = false;
+            scrollRect.content.sizeDelta = new Vector2(2400, 2600);
+            scroll.OnScrollbarValueChanged(1f);
+            Assert.Equal(-1000f, scrollRect.content.localPosition.x, 3);
         }
 
         [Fact]

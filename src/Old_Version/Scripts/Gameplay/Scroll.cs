@@ -111,7 +111,14 @@ public class Scroll : MonoBehaviour
     {
         if (ScrollRect != null)
         {
-            ScrollRect.verticalNormalizedPosition = value;
+            if (ScrollRect.horizontal)
+            {
+                ScrollRect.horizontalNormalizedPosition = value;
+            }
+            if (ScrollRect.vertical)
+            {
+                ScrollRect.verticalNormalizedPosition = value;
+            }
         }
     }
     #endregion
