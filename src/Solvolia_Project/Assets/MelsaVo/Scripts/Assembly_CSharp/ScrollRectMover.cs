@@ -235,8 +235,12 @@ namespace MelsaVo
 
 		public void OnScrollbarValueChanged (float value)
 		{
-			if (ScrollRect != null)
-				ScrollRect.verticalNormalizedPosition = value;
+			if (ScrollRect != null) {
+				if (ScrollRect.horizontal)
+					ScrollRect.horizontalNormalizedPosition = value;
+				if (ScrollRect.vertical)
+					ScrollRect.verticalNormalizedPosition = value;
+			}
 		}
 
 	}
