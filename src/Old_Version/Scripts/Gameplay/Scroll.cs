@@ -58,7 +58,7 @@ public class Scroll : MonoBehaviour
 
     public void ScrollTo(Vector3 targetPosition)
     {
-        ScrollRect.content.transform.localPosition = new Vector2(0f, Mathf.Clamp(targetPosition.y, -ScrollRectBaseLenght, ScrollRectBaseLenght));
+        ScrollRect.content.transform.localPosition = new Vector2(Mathf.Clamp(targetPosition.x, -ScrollRectBaseLenght, ScrollRectBaseLenght), 0f);
     }
     #endregion
     #region MoveTo  
