@@ -237,11 +237,11 @@ namespace MelsaVo
                         yield return request;
 
                         // Set a new sprite
-                        SplashScreenImages[i].sprite = Sprite.Create(request.texture,
+                        SplashScreenImages[count].sprite = Sprite.Create(request.texture,
                             new Rect(0, 0, request.texture.width, request.texture.height), new Vector2(0, 0), 10.0f);
 
                         // Set a new resolution
-                        SplashScreenTransfroms[i].sizeDelta = new Vector2(request.texture.width, request.texture.height);
+                        SplashScreenTransfroms[count].sizeDelta = new Vector2(request.texture.width, request.texture.height);
 
                         // Up count's
                         count++;
@@ -285,11 +285,11 @@ namespace MelsaVo
                         yield return request;
 
                         // Set a new sprite
-                        SplashScreenImages[i].sprite = Sprite.Create(request.texture,
+                        SplashScreenImages[count].sprite = Sprite.Create(request.texture,
                             new Rect(0, 0, request.texture.width, request.texture.height), new Vector2(0, 0), 10.0f);
 
                         // Set a new resolution
-                        SplashScreenTransfroms[i].sizeDelta = new Vector2(request.texture.width, request.texture.height);
+                        SplashScreenTransfroms[count].sizeDelta = new Vector2(request.texture.width, request.texture.height);
 
                         // Up count's
                         count++;
