@@ -43,10 +43,13 @@ namespace MelsaVo
                 string path = Application.dataPath + "/Resources/Localization/" + Game.Instance.Language + "/gameLogo.png";
                 if (System.IO.File.Exists(path))
                 {
-                    WWW temp = new WWW("file:///" + path);
-                    yield return temp;
-                    CurrentLogo = Sprite.Create(temp.texture, new Rect(0f, 0f, temp.texture.width, temp.texture.height), new Vector2(0f, 0f), 100f);
-                    CurrentImage.sprite = CurrentLogo;
+                    using (WWW temp = new WWW("file:///" + path))
+                    {
+                        yield return temp;
+                        Texture2D texture = temp.texture;
+                        CurrentLogo = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f), 100f);
+                        CurrentImage.sprite = CurrentLogo;
+                    }
                 }
             }
         }

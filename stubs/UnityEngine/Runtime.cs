@@ -262,7 +262,7 @@ namespace UnityEngine
 
     /// <summary>Reads a local file (file:// address), done from the next frame on; its texture has the image's real size,
     /// and until it is done it is Unity's dummy image (8 by 8).</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         private readonly Texture2D loaded;
         private readonly int frame = Engine.FrameCount;
@@ -276,6 +276,7 @@ namespace UnityEngine
 
         internal bool isDone => Engine.FrameCount > frame;
         public Texture2D texture => isDone ? loaded : new Texture2D(8, 8);
+        public void Dispose() { }
     }
 
     public static class JsonUtility
