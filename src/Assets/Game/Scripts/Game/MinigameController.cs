@@ -326,7 +326,7 @@ namespace MelsaVo
         }
         public void ToExtras(bool openMinigamesSelect)
         {
-            Game.Instance.OpenMinigamesSelect = true;
+            Game.Instance.OpenMinigamesSelect = openMinigamesSelect;
             if(Game.Instance.Title == true)
             {
                 ScenesController.LoadSceneAsync(Scenes.Title);
