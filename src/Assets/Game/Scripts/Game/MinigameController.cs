@@ -365,13 +365,13 @@ namespace MelsaVo
                 
                 collider.offset = new Vector2(0, 0);
                 collider.size = new Vector3(50,50,0);
-                LeftLabelTriggers[i].GetComponentInParent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+                LeftLabelTriggers[i].parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                 LeftLabelTriggers[i].anchoredPosition = new Vector2(0, 0);
                 LeftLabelTriggers[i].sizeDelta = new Vector2(50, 50);
                 LeftLabelTriggers[i].localRotation = Quaternion.identity;
                 collider1.offset = new Vector2(0, 0);
                 collider1.size = new Vector3(50, 50, 0);
-                RightLabelTriggers[i].GetComponentInParent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+                RightLabelTriggers[i].parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                 RightLabelTriggers[i].anchoredPosition = new Vector2(0, 0);
                 RightLabelTriggers[i].sizeDelta = new Vector2(50, 50);
                 RightLabelTriggers[i].localRotation = Quaternion.identity;
