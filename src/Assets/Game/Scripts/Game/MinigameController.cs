@@ -210,7 +210,7 @@ namespace MelsaVo
             
             this.Currency = new Currency(CurrencyTypes.Coins, 0);
 
-            StartCoroutine(HintButtonFocus());
+            StartCoroutine("HintButtonFocus");
         }
         public void ResetCurrencyQuantityText()
         {
@@ -306,7 +306,7 @@ namespace MelsaVo
         }
         public void ReloadHint()
         {
-            StopCoroutine(HintButtonFocus());
+            StopCoroutine("HintButtonFocus");
             StartCoroutine(StartReloadHint());
         }
         private IEnumerator StartReloadHint()
@@ -322,7 +322,7 @@ namespace MelsaVo
             }
             HintButton.Enabled();
             TimeRemainingText.text = Localizator.GetText("hint_button");
-            StartCoroutine(HintButtonFocus());
+            StartCoroutine("HintButtonFocus");
         }
         public void ToExtras(bool openMinigamesSelect)
         {
