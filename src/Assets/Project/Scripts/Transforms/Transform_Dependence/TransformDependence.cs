@@ -162,7 +162,7 @@ namespace MelsaVo
             if (Type == DependenceTypes.X)
             {
                 // Get end length
-                float endLenght = Mathf.Abs(MaximumDependenceValue.x - MinimumDependenceValue.x);
+                float endLenght = MaximumDependenceValue.x - MinimumDependenceValue.x;
 
                 // Create new current length
                 float currentLength = TargetTransformDependence.localPosition.x - MinimumDependenceValue.x;
@@ -173,7 +173,7 @@ namespace MelsaVo
             else if (Type == DependenceTypes.Y)
             {
                 // Get end length
-                float endLenght = Mathf.Abs(MaximumDependenceValue.y - MinimumDependenceValue.y);
+                float endLenght = MaximumDependenceValue.y - MinimumDependenceValue.y;
 
                 // Create new current length
                 float currentLength = TargetTransformDependence.localPosition.y - MinimumDependenceValue.y;
