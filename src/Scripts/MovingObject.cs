@@ -64,6 +64,7 @@ namespace MelsaVo
             MainSpriteRenderer.sprite = sprite;
             MainSpriteRenderer.sortingLayerName = sortingLayerName;
             MainSpriteRenderer.sortingOrder = sortingOrder;
+            transform.localScale = startScale;
             MainSpriteRenderer.size = startSize;
             gameObject.SetActive(true);
         }
