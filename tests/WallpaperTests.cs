@@ -23,7 +23,11 @@ namespace MelsaVo.Tests
             {
                 desktop.DeleteValue("WallpaperStyle", false);
                 desktop.DeleteValue("TileWallpaper", false);
-                Play.Run(Enumerable.Repeat("click Previous Wallpaper", 4).Append("click Set Wallpaper").ToArray());
+            }
+            Play.Run(Enumerable.Repeat("click Previous Wallpaper", 4).Append("click Set Wallpaper").ToArray());
+            // Opened after the click: under Mono a key opened before no longer reads what a key closed since wrote.
+            using (RegistryKey desktop = Registry.CurrentUser.OpenSubKey(@"Control Panel\Desktop"))
+            {
                 Assert.Equal("2", desktop.GetValue("WallpaperStyle"));
                 Assert.Equal("0", desktop.GetValue("TileWallpaper"));
             }

@@ -415,6 +415,9 @@ namespace MelsaVo
                 key.SetValue(@"TileWallpaper", 1.ToString());
             }
 
+            // Close registry key
+            key.Close();
+
             try
             {
                 // Set parametrs
