@@ -63,6 +63,27 @@ namespace MelsaVo.Tests
             scroll.ScrollTo((RectTransform)Ui("Level 30", scrollRect.content).At(0, 975).transform);
             marker.UpdateDependence(Vector2.zero);
             Assert.Equal(125f, marker.transform.localPosition.y, 3);
+
+            scrollRect.horizontal = true;
+            scrollRect.vertical = false;
+            scrollRect.content.sizeDelta = new Vector2(2400, 2600);
+            scroll.OnScrollbarValueChanged(1f);
+            Assert.Equal(-1000f, scrollRect.content.localPosition.x, 3);
+        }
+
+        [Fact]
+        public void TwoPagesTurnBackAndForth()
+        {
+            Play.Start();
+            GameObject view = Ui("Pages View");
+            ScrollRect scrollRect = view.Add<ScrollRect>();
+            scrollRect.content = (RectTransform)Ui("Pages", view).transform;
+            ScrollRectMover mover = view.Add<ScrollRectMover>().Set("scrollRect", scrollRect).Set("stepSize", new Vector3(400, 0, 0)).Set("maxStepCount", 1);
+            mover.Set("nextPage", StateButton("Next", view, new UnityAction(mover.ScrollToNextItem)));
+            mover.Set("previousPage", StateButton("Previous", view, new UnityAction(mover.ScrollToPreviousItem)));
+            Play.Run("click Pages View/Next", "click Pages View/Previous", "click Pages View/Next");
+            Assert.Equal(1, mover.CurrentStep);
+            Assert.False(mover.PreviousPage.OnDisabled);
         }
 
         [Fact]

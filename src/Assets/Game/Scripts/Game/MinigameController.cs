@@ -210,7 +210,7 @@ namespace MelsaVo
             
             this.Currency = new Currency(CurrencyTypes.Coins, 0);
 
-            StartCoroutine(HintButtonFocus());
+            StartCoroutine("HintButtonFocus");
         }
         public void ResetCurrencyQuantityText()
         {
@@ -306,7 +306,7 @@ namespace MelsaVo
         }
         public void ReloadHint()
         {
-            StopCoroutine(HintButtonFocus());
+            StopCoroutine("HintButtonFocus");
             StartCoroutine(StartReloadHint());
         }
         private IEnumerator StartReloadHint()
@@ -322,11 +322,11 @@ namespace MelsaVo
             }
             HintButton.Enabled();
             TimeRemainingText.text = Localizator.GetText("hint_button");
-            StartCoroutine(HintButtonFocus());
+            StartCoroutine("HintButtonFocus");
         }
         public void ToExtras(bool openMinigamesSelect)
         {
-            Game.Instance.OpenMinigamesSelect = true;
+            Game.Instance.OpenMinigamesSelect = openMinigamesSelect;
             if(Game.Instance.Title == true)
             {
                 ScenesController.LoadSceneAsync(Scenes.Title);
@@ -365,13 +365,13 @@ namespace MelsaVo
                 
                 collider.offset = new Vector2(0, 0);
                 collider.size = new Vector3(50,50,0);
-                LeftLabelTriggers[i].GetComponentInParent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+                LeftLabelTriggers[i].parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                 LeftLabelTriggers[i].anchoredPosition = new Vector2(0, 0);
                 LeftLabelTriggers[i].sizeDelta = new Vector2(50, 50);
                 LeftLabelTriggers[i].localRotation = Quaternion.identity;
                 collider1.offset = new Vector2(0, 0);
                 collider1.size = new Vector3(50, 50, 0);
-                RightLabelTriggers[i].GetComponentInParent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+                RightLabelTriggers[i].parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                 RightLabelTriggers[i].anchoredPosition = new Vector2(0, 0);
                 RightLabelTriggers[i].sizeDelta = new Vector2(50, 50);
                 RightLabelTriggers[i].localRotation = Quaternion.identity;

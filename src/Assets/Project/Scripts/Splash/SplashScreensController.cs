@@ -237,11 +237,11 @@ namespace MelsaVo
                         yield return request;
 
                         // Set a new sprite
-                        SplashScreenImages[i].sprite = Sprite.Create(request.texture,
+                        SplashScreenImages[count].sprite = Sprite.Create(request.texture,
                             new Rect(0, 0, request.texture.width, request.texture.height), new Vector2(0, 0), 10.0f);
 
                         // Set a new resolution
-                        SplashScreenTransfroms[i].sizeDelta = new Vector2(request.texture.width, request.texture.height);
+                        SplashScreenTransfroms[count].sizeDelta = new Vector2(request.texture.width, request.texture.height);
 
                         // Up count's
                         count++;
@@ -253,10 +253,10 @@ namespace MelsaVo
                 {
                     // Set a splash screen count
                     SplashScreenCount = count;
-
-                    // Run a coroutine "SetSplash"
-                    StartCoroutine(SetSplash(CurrentSplashScreen));
                 }
+
+                // Run a coroutine "SetSplash"
+                StartCoroutine(SetSplash(CurrentSplashScreen));
             }
             else if (Directory.Exists(Application.dataPath + "/Resources/logo/"))
             {
@@ -285,11 +285,11 @@ namespace MelsaVo
                         yield return request;
 
                         // Set a new sprite
-                        SplashScreenImages[i].sprite = Sprite.Create(request.texture,
+                        SplashScreenImages[count].sprite = Sprite.Create(request.texture,
                             new Rect(0, 0, request.texture.width, request.texture.height), new Vector2(0, 0), 10.0f);
 
                         // Set a new resolution
-                        SplashScreenTransfroms[i].sizeDelta = new Vector2(request.texture.width, request.texture.height);
+                        SplashScreenTransfroms[count].sizeDelta = new Vector2(request.texture.width, request.texture.height);
 
                         // Up count's
                         count++;
@@ -301,10 +301,10 @@ namespace MelsaVo
                 {
                     // Set a splash screen count
                     SplashScreenCount = count;
-
-                    // Run a coroutine "SetSplash"
-                    StartCoroutine(SetSplash(CurrentSplashScreen));
                 }
+
+                // Run a coroutine "SetSplash"
+                StartCoroutine(SetSplash(CurrentSplashScreen));
             }
             else
             {

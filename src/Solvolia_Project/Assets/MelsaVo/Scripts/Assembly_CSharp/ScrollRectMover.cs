@@ -102,9 +102,11 @@ namespace MelsaVo
 				this.currentStep = value; 
 				if (currentStep >= MaxStepCount) {
 					NextPage.Disabled ();
+					PreviousPage.Enabled ();
 					currentStep = MaxStepCount;
 				} else if (currentStep <= MinStepCount) {
 					PreviousPage.Disabled ();
+					NextPage.Enabled ();
 					currentStep = MinStepCount;
 				} else {
 					NextPage.Enabled ();
@@ -233,8 +235,12 @@ namespace MelsaVo
 
 		public void OnScrollbarValueChanged (float value)
 		{
-			if (ScrollRect != null)
-				ScrollRect.verticalNormalizedPosition = value;
+			if (ScrollRect != null) {
+				if (ScrollRect.horizontal)
+					ScrollRect.horizontalNormalizedPosition = value;
+				if (ScrollRect.vertical)
+					ScrollRect.verticalNormalizedPosition = value;
+			}
 		}
 
 	}
