@@ -162,8 +162,10 @@ namespace MelsaVo.Tests
             Play.Run("wait 20");
             card.RemoveTempEffect();
             card.CreateTempEffect(CardTempEffects.Coins);
+            GameplayCardTempEffect second = card.TempEffect;
             Play.Run("wait 20");
-            Assert.NotNull(card.TempEffect);
+            Assert.NotNull(second);
+            Assert.Same(second, card.TempEffect);
         }
 
         [Fact]

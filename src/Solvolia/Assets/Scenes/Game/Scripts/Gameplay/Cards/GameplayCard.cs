@@ -181,10 +181,6 @@ namespace MelsaVo
             get { return tempEffect; }
             set { tempEffect = value; }
         }
-        /// <summary>
-        /// Таймер удаления временного эффекта.
-        /// </summary>
-        private Coroutine destroyTempEffectCoroutine;
 
         [SpaceAttribute]
         [SerializeField]
@@ -716,7 +712,7 @@ namespace MelsaVo
                 gameplayCardTempEffect.Initialize(effect, this);
                 TempEffect = gameplayCardTempEffect;
                 GameplayController.Instance.InvokeGameplayEvent("Temp Effect " + (int)TempEffect.Effect + " Created");
-                destroyTempEffectCoroutine = StartCoroutine(DestroyTempEffect());
+                StartCoroutine("DestroyTempEffect");
             }
         }
         /// <summary>
@@ -746,10 +742,7 @@ namespace MelsaVo
         {
             if (TempEffect != null)
             {
-                if (destroyTempEffectCoroutine != null)
-                {
-                    StopCoroutine(destroyTempEffectCoroutine);
-                }
+                StopCoroutine("DestroyTempEffect");
                 GameplayController.Instance.InvokeGameplayEvent("Temp Effect " + (int)TempEffect.Effect + " Apply");
                 TempEffect.Apply();
                 Destroy(TempEffect.gameObject);
