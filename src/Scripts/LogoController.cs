@@ -43,10 +43,10 @@ namespace MelsaVo
                 string path = Application.dataPath + "/Resources/Localization/" + Game.Instance.Language + "/gameLogo.png";
                 if (System.IO.File.Exists(path))
                 {
-                    using (WWW temp = new WWW("file:///" + path))
+                    using (WWW request = new WWW("file:///" + path))
                     {
-                        yield return temp;
-                        Texture2D texture = temp.texture;
+                        yield return request;
+                        Texture2D texture = request.texture;
                         CurrentLogo = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f), 100f);
                         CurrentImage.sprite = CurrentLogo;
                     }

@@ -17,7 +17,7 @@ namespace MelsaVo
         {
             for (int i = 0; i < ComicsSettings.Count; i++)
             {
-                if (ComicsSettings[i].Enable() && ComicsSettings[i].AutoEnable)
+                if (ComicsSettings[i].CanEnable() && ComicsSettings[i].AutoEnable)
                 {
                     Create(ComicsSettings[i].MainObject);
                     return;
@@ -29,7 +29,7 @@ namespace MelsaVo
         {
             for (int i = 0; i < ComicsSettings.Count; i++)
             {
-                if (ComicsSettings[i].Enable() && ComicsSettings[i].AutoEnable)
+                if (ComicsSettings[i].CanEnable() && ComicsSettings[i].AutoEnable)
                 {
                     Create(ComicsSettings[i].MainObject);
                     return;
@@ -39,10 +39,10 @@ namespace MelsaVo
 
         private void Create(GameObject prefab)
         {
-            GameObject obj = Instantiate(prefab);
-            obj.transform.SetParent(Parent.transform);
-            obj.transform.localScale = Vector3.one;
-            obj.transform.localPosition = Vector3.zero;
+            GameObject comicsObject = Instantiate(prefab);
+            comicsObject.transform.SetParent(Parent.transform);
+            comicsObject.transform.localScale = Vector3.one;
+            comicsObject.transform.localPosition = Vector3.zero;
         }
 
         public void EnableComicsWithId(int id)
@@ -78,7 +78,7 @@ namespace MelsaVo
         public bool AfterCompleteLevel { get => afterCompleteLevel; set => afterCompleteLevel = value; }
         public GameObject MainObject { get => mainObject; set => mainObject = value; }
 
-        public bool Enable()
+        public bool CanEnable()
         {
             int levelInWorldCount = Game.Instance.LevelInWorldCount;
 

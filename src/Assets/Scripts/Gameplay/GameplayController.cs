@@ -656,8 +656,8 @@ namespace MelsaVo
             cardsCount / 52 :
             cardsCount / 52 + 1;
 
-            int cardsCountToCheck = 0;
-            int buffer = 0;
+            int wildCardsInLevelCount = 0;
+            int remainingWildCardsCount = 0;
 
             System.Random random = new System.Random();
 
@@ -667,11 +667,11 @@ namespace MelsaVo
             {
                 if (Level.CardsStates[i].IsWildCard)
                 {
-                    cardsCountToCheck++;
+                    wildCardsInLevelCount++;
                 }
             }
 
-            buffer = cardsCountToCheck - ProfilesController.Instance.CurrentProfile.GetCollectedWildCardsInLevelsCount(ProfilesController.Instance.CurrentProfile.GetCurrentLevel());
+            remainingWildCardsCount = wildCardsInLevelCount - ProfilesController.Instance.CurrentProfile.GetCollectedWildCardsInLevelsCount(ProfilesController.Instance.CurrentProfile.GetCurrentLevel());
 
             for (int i = 0; i < Level.CardsInDeckCount; i++)
             {
@@ -681,11 +681,11 @@ namespace MelsaVo
 
             for (int i = 0; i < Level.CardsStates.Count; i++)
             {
-                CardsOnThePlayingField.Add(CreateCard(Level.CardsStates[i], false, false, true, GetRandomCardPosition(), Level.CardsStates[i].IsWildCard ? Quaternion.Euler(new Vector3(0, 0, 0)) : Quaternion.Euler(Vector3.up * 180), buffer > 0 ? Level.CardsStates[i].IsWildCard : false));
+                CardsOnThePlayingField.Add(CreateCard(Level.CardsStates[i], false, false, true, GetRandomCardPosition(), Level.CardsStates[i].IsWildCard ? Quaternion.Euler(new Vector3(0, 0, 0)) : Quaternion.Euler(Vector3.up * 180), remainingWildCardsCount > 0 ? Level.CardsStates[i].IsWildCard : false));
 
                 if (Level.CardsStates[i].IsWildCard == true)
                 {
-                    buffer--;
+                    remainingWildCardsCount--;
                 }
 
                 if (CardsOnThePlayingField[CardsOnThePlayingField.Count - 1].IsStatic)
@@ -944,13 +944,13 @@ namespace MelsaVo
 
             int count = 0;
             int allStatesLevelCount = 0;
-            int closedLevel = ProfilesController.Instance.CurrentProfile.GetMaximumOpenLevel();
+            int maximumOpenLevel = ProfilesController.Instance.CurrentProfile.GetMaximumOpenLevel();
 
             for (int i = 0; i < Game.Instance.MaximumLevel / Game.Instance.LevelInWorldCount; i++)
             {
                 buffer = 0;
 
-                if(closedLevel >= Game.Instance.LevelInWorldCount * (i + 1))
+                if(maximumOpenLevel >= Game.Instance.LevelInWorldCount * (i + 1))
                 {
                     for (int j = 0; j < Game.Instance.LevelInWorldCount; j++)
                     {
@@ -1490,7 +1490,7 @@ namespace MelsaVo
             InvokeGameplayEvent("No Moves Available");
             return false;
         }
-        public bool DoesEffectObstruct(GameplayCard card)
+        public bool DoesEffectAllowCollection(GameplayCard card)
         {
             if (card.Effect != null)
             {
@@ -1510,11 +1510,11 @@ namespace MelsaVo
         {
             if (CurrentCardValue + 1 == card.Value || CurrentCardValue - 1 == card.Value)
             {
-                return DoesEffectObstruct(card);
+                return DoesEffectAllowCollection(card);
             }
             else if ((CurrentCardValue == CardValues.Ace && card.Value == CardValues.King) || (CurrentCardValue == CardValues.King && card.Value == CardValues.Ace))
             {
-                return DoesEffectObstruct(card);
+                return DoesEffectAllowCollection(card);
             }
             else if(card.IsWildCard)
             {
@@ -2070,7 +2070,7 @@ namespace MelsaVo
             List<CardValues> tempAllCardValues = new List<CardValues>();
 
             System.Random tempRandom = new System.Random();
-            int tempBuffer = 0;
+            int tempInsertIndex = 0;
 
             AddCardsStateToBuffer();
 
@@ -2113,10 +2113,10 @@ namespace MelsaVo
 
                     tempAllCardSuits.RemoveAt(0);
                     tempAllCardValues.RemoveAt(0);
-                    tempBuffer = tempRandom.Next(tempAllCardSuits.Count);
+                    tempInsertIndex = tempRandom.Next(tempAllCardSuits.Count);
 
-                    tempAllCardSuits.Insert(tempBuffer, tempSuit);
-                    tempAllCardValues.Insert(tempBuffer, tempValue);
+                    tempAllCardSuits.Insert(tempInsertIndex, tempSuit);
+                    tempAllCardValues.Insert(tempInsertIndex, tempValue);
                 }
             }
             else if (tempAllCardSuits.Count > 0)
@@ -2319,12 +2319,12 @@ namespace MelsaVo
                 if (CardsOnThePlayingField[i].Effect != null && (int)CardsOnThePlayingField[i].Effect.Effect == value && !CardsOnThePlayingField[i].IsWildCard)
                 {
                     Debug.Log("SelectActiveCardsOnThePlayingFieldWithEffect + " + value);
-                    if (value == 7 || value == 8)
+                    if (value == (int)CardEffects.RedStamp || value == (int)CardEffects.BlackStamp)
                     {
                         CardsOnThePlayingField[i].ArrowObject.transform.localPosition = new Vector3(105, 0, CardsOnThePlayingField[i].ArrowObject.transform.localPosition.z);
                         CardsOnThePlayingField[i].ArrowObject.transform.localRotation = Quaternion.Euler( 0, 0, -315);
                     }
-                    if (value == 5)
+                    if (value == (int)CardEffects.Burn)
                     {
                         CardsOnThePlayingField[i].ArrowObject.transform.localPosition = new Vector3(105, 0, CardsOnThePlayingField[i].ArrowObject.transform.localPosition.z);
                         CardsOnThePlayingField[i].ArrowObject.transform.localRotation = Quaternion.Euler(0, 0, 45);
@@ -2382,7 +2382,7 @@ namespace MelsaVo
             {
                 if (CardsOnThePlayingField[i].Effect != null && CardsOnThePlayingField[i].IsActive && !CardsOnThePlayingField[i].IsWildCard && (int)CardsOnThePlayingField[i].Effect.Effect == value)
                 {
-                    if (value == 5)
+                    if (value == (int)CardEffects.Burn)
                     {
                         CardsOnThePlayingField[i].ArrowObject.transform.localPosition = new Vector3(105, 0, CardsOnThePlayingField[i].ArrowObject.transform.localPosition.z);
                         CardsOnThePlayingField[i].ArrowObject.transform.localRotation = Quaternion.Euler(0, 0, 45);
@@ -2661,9 +2661,9 @@ namespace MelsaVo
         public void ResetComboMultiplier()
         {
             double tempCoinsMultiplier = Math.Round(1 + ((float)(MaxComboCollected - MiniMalComboSize) / 10), 1);
-            double tempB = (tempCoinsMultiplier - Math.Floor(tempCoinsMultiplier)) * 10;
+            double tempDecimalDigit = (tempCoinsMultiplier - Math.Floor(tempCoinsMultiplier)) * 10;
 
-            ComboMultiplierText.text = Math.Floor(tempCoinsMultiplier).ToString() + "." + tempB;
+            ComboMultiplierText.text = Math.Floor(tempCoinsMultiplier).ToString() + "." + tempDecimalDigit;
             Debug.Log("Combo Text " + tempCoinsMultiplier + " Math.Round(tempComboMultiplier) = " + Math.Round(tempCoinsMultiplier));
         }
 
@@ -2824,24 +2824,24 @@ namespace MelsaVo
 
                 CardTempEffects tempID = (CardTempEffects)Level.TempEffectsIDInLevel[random.Next(0, Level.TempEffectsIDInLevel.Count)];
 
-                List<GameplayCard> tempListWithOutID = GetAllActiveCardsOnThePlayingField();
+                List<GameplayCard> tempActiveCards = GetAllActiveCardsOnThePlayingField();
 
                 int index = 0;
 
                 try
                 {
-                    if (tempListWithOutID.Count > 1 && tempListWithOutID.Exists(card => card.TempEffect == null))
+                    if (tempActiveCards.Count > 1 && tempActiveCards.Exists(card => card.TempEffect == null))
                     {
                         do
                         {
-                            index = random.Next(0, tempListWithOutID.Count);
-                        } while (tempListWithOutID[index].TempEffect != null);
+                            index = random.Next(0, tempActiveCards.Count);
+                        } while (tempActiveCards[index].TempEffect != null);
 
-                        tempListWithOutID[index].CreateTempEffect(tempID);
+                        tempActiveCards[index].CreateTempEffect(tempID);
                     }
-                    else if (tempListWithOutID[0].TempEffect == null)
+                    else if (tempActiveCards[0].TempEffect == null)
                     {
-                        tempListWithOutID[0].CreateTempEffect(tempID);
+                        tempActiveCards[0].CreateTempEffect(tempID);
                     }
                 }
                 catch { }
@@ -2924,13 +2924,13 @@ namespace MelsaVo
             {
                 int cardsInDeckCount = CardsInDeck.Count;
 
-                int EffectkingStampCount = 0;
-                int currentEffectkingStampCount = 0;
+                int coinsEffectCardsCount = 0;
+                int currentCoinsEffectCardsCount = 0;
 
                 foreach (GameplayCard card in CardsOnThePlayingField)
                 {
                     if (card.Effect != null && (card.Effect.Effect == CardEffects.Coins))
-                        ++EffectkingStampCount;
+                        ++coinsEffectCardsCount;
                 }
 
                 for (int i = 0; i < Cards.Count; i++)
@@ -3113,17 +3113,17 @@ namespace MelsaVo
                 CurrentCardSuit = CardsInCollection[CardsInCollection.Count - 1].Suit;
                 CurrentCardValue = CardsInCollection[CardsInCollection.Count - 1].Value;
 
-                List<GameplayCard> tempListWithOutIDCards = GetAllCardsOnThePlayingFieldWithLayer(GetMinimalCardsLayer());
+                List<GameplayCard> tempMinimalLayerCards = GetAllCardsOnThePlayingFieldWithLayer(GetMinimalCardsLayer());
 
                 for (int i = 0; i < CurrencyMovingObjects.Count; i++)
                 {
                     if (CurrencyMovingObjects[i].gameObject.activeInHierarchy && !CurrencyMovingObjects[i].IsMove)
                     {
-                        GameplayCard tempCard = tempListWithOutIDCards[UnityEngine.Random.Range(0, tempListWithOutIDCards.Count)];
+                        GameplayCard tempCard = tempMinimalLayerCards[UnityEngine.Random.Range(0, tempMinimalLayerCards.Count)];
 
                         tempCard.CurrencyMovingObject = CurrencyMovingObjects[i];
                         CurrencyMovingObjects[i].transform.localPosition = tempCard.transform.localPosition;
-                        tempListWithOutIDCards.Remove(tempCard);
+                        tempMinimalLayerCards.Remove(tempCard);
 
                     }
                 }
@@ -3147,10 +3147,10 @@ namespace MelsaVo
                 foreach (GameplayCard card in CardsOnThePlayingField)
                 {
                     if (card.Effect != null && card.Effect.Effect == CardEffects.Coins)
-                        ++currentEffectkingStampCount;
+                        ++currentCoinsEffectCardsCount;
                 }
 
-                if(currentEffectkingStampCount != EffectkingStampCount)
+                if(currentCoinsEffectCardsCount != coinsEffectCardsCount)
                 {
                     AddCurrency(CurrencyTypes.Coins, -20);
                 }

@@ -235,23 +235,23 @@ namespace MelsaVo
             if (!value.IsOpen)
                 return;
 
-            int idlvl = value.Id + (CurrentWorld.instatiate.world - 1) * 40;
+            int levelId = value.Id + (CurrentWorld.instance.world - 1) * 40;
 
             Map findMap = FindObjectOfType<Map>();
-            LevelData lvldata = ProfilesController.Instance.CurrentProfile.GetLevelData(idlvl);
+            LevelData levelData = ProfilesController.Instance.CurrentProfile.GetLevelData(levelId);
 
-            if (lvldata.IsAvailable)
+            if (levelData.IsAvailable)
             {
                 AudioController.Instance.PlaySound(AudioKey.Click1);
-                ProfilesController.Instance.CurrentProfile.SetCurrentLevel(idlvl);
+                ProfilesController.Instance.CurrentProfile.SetCurrentLevel(levelId);
                 ScenesController.LoadSceneAsync(Scenes.Gameplay);
 
                 return;
             }
-            else if (lvldata.IsOpen)
+            else if (levelData.IsOpen)
             {
                 AudioController.Instance.PlaySound(AudioKey.Click1);
-                ProfilesController.Instance.CurrentProfile.SetCurrentLevel(idlvl);
+                ProfilesController.Instance.CurrentProfile.SetCurrentLevel(levelId);
                 ScenesController.LoadSceneAsync(Scenes.Gameplay);
             }
         }

@@ -23,29 +23,29 @@ namespace MelsaVo
         public void InitializeNumberStars()
         {
             IsOpen = false;
-            int idlvl = Id + (CurrentWorld.instatiate.world - 1) * 40;
-            LevelData lvl = ProfilesController.Instance.CurrentProfile.GetLevelData(idlvl);
-            if (lvl.IsOpen)
+            int levelId = Id + (CurrentWorld.instance.world - 1) * 40;
+            LevelData levelData = ProfilesController.Instance.CurrentProfile.GetLevelData(levelId);
+            if (levelData.IsOpen)
             {
-                if (lvl.StarsCount == 0)
+                if (levelData.StarsCount == 0)
                 {
                     starsOne.SetActive(false);
                     starsTwo.SetActive(false);
                     starsThree.SetActive(false);
                 }
-                if(lvl.StarsCount == 1)
+                if(levelData.StarsCount == 1)
                 {
                     starsOne.SetActive(true);
                     starsTwo.SetActive(false);
                     starsThree.SetActive(false);
                 }
-                if (lvl.StarsCount == 2)
+                if (levelData.StarsCount == 2)
                 {
                     starsOne.SetActive(true);
                     starsTwo.SetActive(true);
                     starsThree.SetActive(false);
                 }
-                if (lvl.StarsCount == 3)
+                if (levelData.StarsCount == 3)
                 {
                     starsOne.SetActive(true);
                     starsTwo.SetActive(true);
@@ -53,7 +53,7 @@ namespace MelsaVo
                 }
                 IsOpen = true;
             }
-            NumberStars.text = idlvl.ToString();
+            NumberStars.text = levelId.ToString();
             InitialzieState(IsOpen);
         }
 
@@ -74,15 +74,15 @@ namespace MelsaVo
         }
 
         [ExecuteInEditMode]
-        public void Sort()
+        public void SetNumberColorBlack()
         {
                 NumberStars.color = Color.black;
         }
 
         [ContextMenu("Color")]
-        public void SortWordList()
+        public void SetNumberColorBlackFromMenu()
         {
-            Sort();
+            SetNumberColorBlack();
         }
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class CurrentWorld : MonoBehaviour
 {
-    public static CurrentWorld instatiate;
+    public static CurrentWorld instance;
     public int world;
     public List<Sprite> sprites = new List<Sprite>();
     public Image background;
@@ -24,7 +24,7 @@ public class CurrentWorld : MonoBehaviour
     }
     void Awake()
     {
-        instatiate = this;
+        instance = this;
     }
     public void SetWorld(int value)
     {

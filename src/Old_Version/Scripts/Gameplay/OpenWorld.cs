@@ -16,7 +16,7 @@ public class OpenWorld : MonoBehaviour
     private Animator anim;
     private Button button;
 
-    private int levelsCompletedInPreviousWorld = 20;
+    private int maximumOpenLevel = 20;
     private bool Open;
     void Start()
     {
@@ -24,13 +24,12 @@ public class OpenWorld : MonoBehaviour
         button = GetComponent<Button>();
         button.enabled = false;
         image.fillAmount = 0;
-        levelsCompletedInPreviousWorld = ProfilesController.Instance.CurrentProfile.GetMaximumOpenLevel();
-        Debug.Log("levelsCompletedInPreviousWorld " + levelsCompletedInPreviousWorld);
-        if (levelsCompletedInPreviousWorld <= 40 * world)
+        maximumOpenLevel = ProfilesController.Instance.CurrentProfile.GetMaximumOpenLevel();
+        Debug.Log("levelsCompletedInPreviousWorld " + maximumOpenLevel);
+        if (maximumOpenLevel <= 40 * world)
         {
-            float fill = 0.023f * (levelsCompletedInPreviousWorld - (40 * (world-1)));
-            image.fillAmount = fill;
-            if(levelsCompletedInPreviousWorld == 1 + 40 * (world - 1))
+            image.fillAmount = 0.023f * (maximumOpenLevel - (40 * (world-1)));
+            if(maximumOpenLevel == 1 + 40 * (world - 1))
             {
                 image.fillAmount = 0;
             }

@@ -224,8 +224,8 @@ namespace MelsaVo
         public void CreateCoint(Transform parent, Vector3 spawnPosition)
         {
             AddCurrency(CurrencyTypes.Coins, NumberCoins);
-            GameObject CointsCreate = Instantiate(CoinsPrefab, spawnPosition, Quaternion.identity, parent);
-            CointsCreate.GetComponent<Canvas>().sortingLayerName = "Gameplay";
+            GameObject coins = Instantiate(CoinsPrefab, spawnPosition, Quaternion.identity, parent);
+            coins.GetComponent<Canvas>().sortingLayerName = "Gameplay";
         }
         public IEnumerator ShowLabel(int index)
         {
@@ -352,7 +352,7 @@ namespace MelsaVo
 
                 PointsTriggerPolygon[IndexTriggerAreasPositions].PointsTrigger.Add(new ItemVector2Part());
                 PointsTriggerPolygon[IndexTriggerAreasPositions].PointsTrigger[i].Vector2s.Add(new Vector2(LabelTrigger[i].localRotation.eulerAngles.x, LabelTrigger[i].localRotation.eulerAngles.z));
-                PointsTriggerPolygon[IndexTriggerAreasPositions].PointsTrigger[i].Vector2s.Add((Vector2)LabelTriggerCollider[i].offset);
+                PointsTriggerPolygon[IndexTriggerAreasPositions].PointsTrigger[i].Vector2s.Add(LabelTriggerCollider[i].offset);
                 PointsTriggerPolygon[IndexTriggerAreasPositions].PointsTrigger[i].Vector2s.Add(LabelTriggerCollider[i].size);
             }
         }
@@ -360,17 +360,17 @@ namespace MelsaVo
         {
             for (int i = 0; i < LeftLabelTriggers.Count; i++)
             {
-                BoxCollider2D collider = LeftLabelTriggers[i].GetComponent<BoxCollider2D>();
-                BoxCollider2D collider1 = RightLabelTriggers[i].GetComponent <BoxCollider2D>();
+                BoxCollider2D leftCollider = LeftLabelTriggers[i].GetComponent<BoxCollider2D>();
+                BoxCollider2D rightCollider = RightLabelTriggers[i].GetComponent <BoxCollider2D>();
                 
-                collider.offset = new Vector2(0, 0);
-                collider.size = new Vector3(50,50,0);
+                leftCollider.offset = new Vector2(0, 0);
+                leftCollider.size = new Vector3(50,50,0);
                 LeftLabelTriggers[i].parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                 LeftLabelTriggers[i].anchoredPosition = new Vector2(0, 0);
                 LeftLabelTriggers[i].sizeDelta = new Vector2(50, 50);
                 LeftLabelTriggers[i].localRotation = Quaternion.identity;
-                collider1.offset = new Vector2(0, 0);
-                collider1.size = new Vector3(50, 50, 0);
+                rightCollider.offset = new Vector2(0, 0);
+                rightCollider.size = new Vector3(50, 50, 0);
                 RightLabelTriggers[i].parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
                 RightLabelTriggers[i].anchoredPosition = new Vector2(0, 0);
                 RightLabelTriggers[i].sizeDelta = new Vector2(50, 50);

@@ -151,18 +151,18 @@ namespace MelsaVo
 
 		public IEnumerator Pulsate ()
 		{
-			bool temp = true;
+			bool scalingUp = true;
 			while (true) {
-				if (temp) {
+				if (scalingUp) {
 					if (gameObject.transform.localScale != new Vector3 (1.1f, 1.1f, 1.1f))
 						gameObject.transform.localScale = Vector3.MoveTowards (gameObject.transform.localScale, new Vector3 (1.1f, 1.1f, 1.1f), 0.01f);
 					else
-						temp = false;
+						scalingUp = false;
 				} else {
 					if (gameObject.transform.localScale != new Vector3 (1f, 1f, 1f))
 						gameObject.transform.localScale = Vector3.MoveTowards (gameObject.transform.localScale, new Vector3 (1f, 1f, 1f), 0.01f);
 					else
-						temp = true;
+						scalingUp = true;
 				}
 				yield return null;
 			}

@@ -25,11 +25,11 @@ namespace MelsaVo
 
 		public void Invoke ()
 		{
-			List<object> tempObject = new List<object> ();
+			List<object> parameterValues = new List<object> ();
 			for (int i = 0; i < Parameters.Count; i++) {
-				tempObject.Add (Parameters [i].GetParameter ());
+				parameterValues.Add (Parameters [i].GetParameter ());
 			}
-			MainEvent.Invoke (tempObject);
+			MainEvent.Invoke (parameterValues);
 		}
 	}
 }

@@ -13,9 +13,9 @@ namespace MelsaVo
 		public static List<PersistentItem> ConvertObjectToPersistentItems (object value)
 		{
 			List<PersistentItem> tempPersistentItems = new List<PersistentItem> ();
-			FieldInfo[] temp = value.GetType ().GetFields (BindingFlags.NonPublic | BindingFlags.Instance);
-			for (int i = 0; i < temp.Length; i++) {
-				tempPersistentItems.Add (new PersistentItem (temp [i].Name, temp [i].GetValue (value)));
+			FieldInfo[] fields = value.GetType ().GetFields (BindingFlags.NonPublic | BindingFlags.Instance);
+			for (int i = 0; i < fields.Length; i++) {
+				tempPersistentItems.Add (new PersistentItem (fields [i].Name, fields [i].GetValue (value)));
 			}
 			return tempPersistentItems;
 		}
