@@ -945,7 +945,6 @@ namespace MelsaVo
         {
             StopCoroutine("RotateTo");
             StopCoroutine("RotateToForTime");
-            Quaternion euler = Quaternion.Euler(rotation);
             FinishRotation = Quaternion.Euler(rotation);
             StartCoroutine(RotateToForTime(rotation, time, finishRotateAction));
         }
