@@ -51,7 +51,7 @@ namespace MelsaVo.Tests
         };
 
         [Fact]
-        public void Job6_PlaysLevelOneFromTheMapToItsFinishWindow()
+        public void PlaysLevelOneFromTheMapToItsFinishWindow()
         {
             Play.StartWithProfile();
             Play.Run("click Play", "wait 3", "click World 1/Level 1", "wait 6");

@@ -2196,18 +2196,18 @@ namespace MelsaVo
             }
             else
             {
-                List<GameplayCard> tempCardsList2 = new List<GameplayCard>();
+                List<GameplayCard> tempCardsToRemove = new List<GameplayCard>();
 
                 for (int i = 0; i < CardsOnThePlayingField.Count; i++)
                 {
                     if (!CardsOnThePlayingField[i].IsWildCard)
                     {
-                        tempCardsList2.Add(CardsOnThePlayingField[i]);
+                        tempCardsToRemove.Add(CardsOnThePlayingField[i]);
                     }
                 }
-                for (int i = 0; i < tempCardsList2.Count; i++)
+                for (int i = 0; i < tempCardsToRemove.Count; i++)
                 {
-                    GameplayCard tempCard = tempCardsList2[i];
+                    GameplayCard tempCard = tempCardsToRemove[i];
 
                     tempCard.CardSelectionBorderObject.SetActive(false);
                     tempCard.CardExtraSelectionBorderObject.SetActive(false);
